@@ -1,8 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using BelriMex.Utility;
-using BelriMex.Common.Contracts;
-using BelriMex.BusinessObjects.OneDirection;
 
 
 namespace BelriMex.BusinessObjects

@@ -7,7 +7,6 @@ using System.Xml.Schema;
 
 using BelriMex.Utility;
 
-using UTCTime = BelriMex.Utility.DateSpecial;
 
 
 namespace BelriMex.BusinessObjects

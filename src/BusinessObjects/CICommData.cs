@@ -222,9 +222,9 @@ namespace BelriMex.BusinessObjects
         {
             get
             {
-                // Only the CIIF and CIDVR sending services map to a device type; all others give
+                // Only the CIReader and CIDVR sending services map to a device type; all others give
                 // NONE.
-                if (FromServiceType == ServicesEnum.CIIF)
+                if (FromServiceType == ServicesEnum.CIReader)
                     return DeviceTypeEnum.Reader;
 
                 if (FromServiceType == ServicesEnum.CIDVR)

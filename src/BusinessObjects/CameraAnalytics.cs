@@ -9,15 +9,7 @@ namespace BelriMex.BusinessObjects
 	using System.Xml;
 	using System.Xml.Serialization;
 	using BelriMex.API.Interfaces.BusinessObjects.Enums;
-	using BelriMex.API.Interfaces.BusinessObjects.BelriMexMediaServer;
-	using BelriMex.BusinessObjects.Status;
-	using BelriMex.BusinessObjects.WCF;
-	using BelriMex.BusinessObjects.WCF.ContractDefinitions;
 	using BelriMex.Utility;
-	using BelriMex.BusinessObjects.Utility;
-	using BelriMex.Utility.BelriMexMediaServer;
-	using BelriMex.Logging;
-	using BelriMex.Messaging;
 
 	#endregion References
 
@@ -57,7 +49,7 @@ namespace BelriMex.BusinessObjects
 		private string	 _zoneName				 = "";
 		private string	 _analyticsEventTypeDesc = "";
 		private string	 _ruleDesc				 = "";
-		AnalyticsEventTypeEnum _analyticsType	 = AnalyticsEventTypeEnum.UnKnown;
+		AnalyticsEventTypeEnum _analyticsType	 = AnalyticsEventTypeEnum.unknown;
 		short _cameraRuleNumber					 = 0;
 		string _analyticsZoneType				 = "";
 		bool _analyticsZoneTypeSupported		 = false;

@@ -5,13 +5,9 @@ using System.Xml.Schema;
 using System.Runtime.Serialization;
 
 using BelriMex.API.Interfaces.BusinessObjects;
-using BelriMex.API.Interfaces.BusinessObjects.DVR;
-using BelriMex.API.Interfaces.BusinessObjects.Interfaces;
 using BelriMex.API.Interfaces.BusinessObjects.HVR_DVR;
-using BelriMex.API.Interfaces.BusinessObjects.Internal;
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
 using BelriMex.Utility;
-using BelriMex.BelriMexExceptions;
 
 namespace BelriMex.BusinessObjects
 {

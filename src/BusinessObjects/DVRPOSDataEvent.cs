@@ -6,11 +6,9 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization;
 
 using BelriMex.API.Interfaces.BusinessObjects;
-using BelriMex.API.Interfaces.BusinessObjects.DVR;
 using BelriMex.API.Interfaces.BusinessObjects.HVR_DVR;
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
 using BelriMex.Utility;
-using BelriMex.BelriMexExceptions;
 
 namespace BelriMex.BusinessObjects
 {

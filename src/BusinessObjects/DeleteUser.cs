@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using BelriMex.API.Utility;
 using System.Xml;
 using System.Xml.Schema;
 using BelriMex.Utility;
@@ -42,8 +41,8 @@ namespace BelriMex.BusinessObjects {
         }
 
         [XmlIgnore]
-        public override BelriMexXMLType GetBelriMexXMLType {
-            get { return BelriMexXMLType.DeleteUser; }
+        public override BelrimexXMLType GetBelriMexXMLType {
+            get { return BelrimexXMLType.DeleteUser; }
         }
         #endregion
         #region XML Members

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 
-using BelriMex.API.Interfaces.Data;
 using BelriMex.API.Interfaces.BusinessObjects;
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
 

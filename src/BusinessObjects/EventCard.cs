@@ -4,10 +4,8 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization;
 
 using BelriMex.API.Interfaces.BusinessObjects;
-using BelriMex.API.Interfaces.BusinessObjects.Interfaces;
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
 using BelriMex.Utility;
-using BelriMex.BelriMexExceptions;
 
 namespace BelriMex.BusinessObjects
 {

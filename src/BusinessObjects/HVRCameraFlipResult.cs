@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using System.Xml.Schema; // need for XmlSchemaForm
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
-using BelriMex.BusinessObjects.Exceptions;
 using BelriMex.Utility;
 
 namespace BelriMex.BusinessObjects

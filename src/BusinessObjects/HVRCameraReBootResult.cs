@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using BelriMex.BusinessObjects;
 using BelriMex.Utility;
-using BelriMex.Common.Contracts;
 
 namespace BelriMex.BusinessObjects
 {

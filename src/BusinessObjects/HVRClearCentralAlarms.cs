@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using System.Xml.Schema; // need for XmlSchemaForm
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
-using BelriMex.BusinessObjects.Exceptions;
 
 namespace BelriMex.BusinessObjects
 {

@@ -3,8 +3,6 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Windows.Forms;
 using BelriMex.Utility;
-using BelriMex.Utility.DALUtil;
-using DALDP;
 using log4net;
 using System.Runtime.Serialization;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Xml.Serialization;
+using BelriMex.API.Interfaces.BusinessObjects.Enums;
 
 namespace BelriMex.BusinessObjects
 {

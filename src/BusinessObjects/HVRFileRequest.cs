@@ -6,7 +6,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
 
-using BelriMex.API.Interfaces.Data;
 using BelriMex.API.Interfaces.BusinessObjects;
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
 

@@ -5,7 +5,6 @@ namespace BelriMex.BusinessObjects
 	using System.Xml;
 	using System.Xml.Serialization;
 	using BelriMex.API.Interfaces.BusinessObjects.Enums;
-	using BelriMex.API.Interfaces.BusinessObjects.BelriMexMediaServer;
 	using BelriMex.Utility;
 
 	/// <summary>

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using BelriMex.Utility;
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
-using BelriMex.BusinessObjects.Exceptions;
 
 namespace BelriMex.BusinessObjects
 {
@@ -13,7 +12,7 @@ namespace BelriMex.BusinessObjects
 	{
 		private string _userName = "";
 		private string _encryptedPassword="";
-		private	HVRUserChangeEnum _userChangeState = HVRUserChangeEnum.NONE;
+		private	HVRUserChangeEnum _userChangeState = HVRUserChangeEnum.NoChange;
 		private bool _hvrAdmin = false;
 		private bool _hvrSystemAccount = false;
 

@@ -5,8 +5,6 @@ using System.Runtime.Serialization;
 using System.ServiceModel;
 using BelriMex.API.Interfaces.BusinessObjects;
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
-using BelriMex.Utility.Helper.DataSetHelper;
-using BelriMex.Constants;
 using log4net;
 using BelriMex.Utility;
 

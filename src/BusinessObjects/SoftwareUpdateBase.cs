@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
-using BelriMex.API.Utility;
 using System.Xml;
 using BelriMex.Utility;
 using System.Xml.XPath;
@@ -86,8 +85,8 @@ namespace BelriMex.BusinessObjects {
         }
 
         [XmlIgnore]
-        public override BelriMexXMLType GetBelriMexXMLType {
-            get { return BelriMexXMLType.SoftwareUpdateBase; }
+        public override BelrimexXMLType GetBelriMexXMLType {
+            get { return BelrimexXMLType.SoftwareUpdateBase; }
         }
 
         #endregion
@@ -320,8 +319,8 @@ namespace BelriMex.BusinessObjects {
         }
 
         [XmlIgnore]
-        public override BelriMexXMLType GetBelriMexXMLType {
-            get { return BelriMexXMLType.SoftwareUpdateStatus; }
+        public override BelrimexXMLType GetBelriMexXMLType {
+            get { return BelrimexXMLType.SoftwareUpdateStatus; }
         }
 
 
@@ -436,8 +435,8 @@ namespace BelriMex.BusinessObjects {
         }
 
         [XmlIgnore]
-        public override BelriMexXMLType GetBelriMexXMLType {
-            get { return BelriMexXMLType.SoftwareUpdateLogEntry; }
+        public override BelrimexXMLType GetBelriMexXMLType {
+            get { return BelrimexXMLType.SoftwareUpdateLogEntry; }
         }
         #endregion
     }

@@ -97,7 +97,6 @@ namespace BelriMex.BusinessObjects
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using BelriMex.IPCameraStream.Common.AVStream;
 using System.Xml.Schema;
 
 

@@ -1377,7 +1377,7 @@ namespace DaldeLix
             this.strDestFileName = openFileDialog1.FileName;
 
             enableMenuItems( true );
-            StartVideoPlayback( (int)eSampleType.Mpeg4 );
+            StartVideoPlayback( (int)eSampleType.CC_SAMPLETYPE_MPEG4 );
         }
 
         private void enableMenuItems( bool enable )

@@ -1,5 +1,4 @@
 using System;
-using BelriMex.Interfaces;
 using System.Windows.Forms;
 
 namespace BelriMex.UI

@@ -36,6 +36,19 @@ namespace BelriMex.Utilities
         CC_SAMPLETYPE_MPEG4AVC_FRAGMENT = (CC_SAMPLETYPE_MPEG4AVC | 0x0005)
     };
 
+    /// <summary>
+    /// The 14-byte file header in front of a bitmap's info header.
+    /// </summary>
+    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 1)]
+    public struct BITMAPFILEHEADER
+    {
+        public short bfType;
+        public int bfSize;
+        public short bfReserved1;
+        public short bfReserved2;
+        public int bfOffBits;
+    };
+
     // Align items on 1 byte boundaries
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 1)]
     public struct BITMAPINFOHEADER

@@ -10,6 +10,11 @@ namespace BelriMex.Utility
 {
     public static class ConnectManagerUtility
     {
+        /// <summary>
+        /// The scheme of the .NET Remoting URIs of the recorder's managers: tcp://host:port/Name.
+        /// </summary>
+        public const string TcpIdentifier = "tcp";
+
         private static string m_pathToMDB = null;
 
         private static string ENCRYPTION_KEY = "KEY_HERE";

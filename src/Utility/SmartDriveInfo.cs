@@ -127,13 +127,13 @@ namespace BelriMex.Utility
                                     iBufferLen = 256;
 
                                     //Imported method call - Returns Description of Smart Attribute
-                                    SmartDriveAPI.SmartDll_GetSmartAttributeByID(iptrBuffer, out iBufferLen, iSmartAttributeID, SmartDriveAPI.TEST_DESCRIPTION, Device);
+                                    SmartDriveAPI.SmartDll_GetSmartAttributeByID(iptrBuffer, out iBufferLen, iSmartAttributeID, SmartDriveAPI.ATTR_TYPE_STR_DESC, Device);
 
                                     //Set AttributeLen back to 4 (int is 4 bytes)
                                     iAttributeValueLen = Marshal.SizeOf(typeof(int));
 
                                     //Imported method call - Returns RawValue of Smart Attribute
-                                    SmartDriveAPI.SmartDll_GetSmartAttributeByID(iptrAttributeValue, out iAttributeValueLen, iSmartAttributeID, SmartDriveAPI.TEST_RAW, Device);
+                                    SmartDriveAPI.SmartDll_GetSmartAttributeByID(iptrAttributeValue, out iAttributeValueLen, iSmartAttributeID, SmartDriveAPI.ATTR_TYPE_INT_RAW, Device);
 
                                     //BackupATTR String
                                     string m_SmartAttributes = "";
@@ -194,7 +194,7 @@ namespace BelriMex.Utility
                                     // The arrays are sized from the first count. iDataSetCounter
                                     // is passed by ref, so the loop below uses whatever count the
                                     // export leaves in it.
-                                    SmartDriveAPI.SmartDll_ExportTECData(p_iData_time_stamp, p_iData_value, p_iData_worst, ref iDataSetCounter, SmartDriveAPI.SELFDEFINED_ATTRIBUTE_EM_TEC_ID, Device);
+                                    SmartDriveAPI.SmartDll_ExportTECData(p_iData_time_stamp, p_iData_value, p_iData_worst, ref iDataSetCounter, iSmartAttributeID, Device);
 
                                     //Display the TEC data
                                     for (i = 0; i < iDataSetCounter; i++)
@@ -215,7 +215,7 @@ namespace BelriMex.Utility
                                     int iData_value_2 = 0, iData_worst_2 = 0;
                                     // The first and last samples are re-read by index and appended
                                     // again, so they appear twice in AttributeList.
-                                    SmartDriveAPI.SmartDll_GetTECDataAtIndex(ref p_iData_time_stamp_2, ref iData_value_2, ref iData_worst_2, 0, SmartDriveAPI.SELFDEFINED_ATTRIBUTE_EM_TEC_ID, Device);
+                                    SmartDriveAPI.SmartDll_GetTECDataAtIndex(ref p_iData_time_stamp_2, ref iData_value_2, ref iData_worst_2, 0, iSmartAttributeID, Device);
 
                                     //Convert UNIX to DateTime
                                     DateTime iTime_2 = SmartDriveAPI.UNIXtoDateTime(p_iData_time_stamp_2);
@@ -225,7 +225,7 @@ namespace BelriMex.Utility
 
                                     iDetailInfo.AttributeList.Add(m_TEC_2);
 
-                                    SmartDriveAPI.SmartDll_GetTECDataAtIndex(ref p_iData_time_stamp_2, ref iData_value_2, ref iData_worst_2, iDataSetCounter - 1, SmartDriveAPI.SELFDEFINED_ATTRIBUTE_EM_TEC_ID, Device);
+                                    SmartDriveAPI.SmartDll_GetTECDataAtIndex(ref p_iData_time_stamp_2, ref iData_value_2, ref iData_worst_2, iDataSetCounter - 1, iSmartAttributeID, Device);
 
                                     //Convert UNIX to DateTime
                                     iTime_2 = SmartDriveAPI.UNIXtoDateTime(p_iData_time_stamp_2);
@@ -242,7 +242,7 @@ namespace BelriMex.Utility
 
                                     // This per-attribute estimate is only listed. It never sets
                                     // EarliestFailure.
-                                    int iERR_3 = SmartDriveAPI.SmartDll_EstimateTECByAttributeID(ref p_iPredictedEarliestTime_3, ref p_iPredictedPossibleTime_3, SmartDriveAPI.SELFDEFINED_ATTRIBUTE_EM_TEC_ID, Device);
+                                    int iERR_3 = SmartDriveAPI.SmartDll_EstimateTECByAttributeID(ref p_iPredictedEarliestTime_3, ref p_iPredictedPossibleTime_3, iSmartAttributeID, Device);
 
                                     DateTime iDate_3 = SmartDriveAPI.UNIXtoDateTime(p_iPredictedEarliestTime_3);
                                     DateTime iDate_Poss_3 = SmartDriveAPI.UNIXtoDateTime(p_iPredictedPossibleTime_3);

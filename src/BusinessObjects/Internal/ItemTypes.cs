@@ -6,12 +6,8 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization;
 
 using BelriMex.API.Interfaces.BusinessObjects;
-using BelriMex.API.Interfaces.BusinessObjects.Interfaces;
-using BelriMex.API.Interfaces.BusinessObjects.Diagnostic;
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
-using BelriMex.API.Interfaces.BusinessObjects.Internal;
 using BelriMex.Utility;
-using BelriMex.BelriMexExceptions;
 
 namespace BelriMex.BusinessObjects.Internal
 {

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.ServiceModel;
 using BelriMex.API.Interfaces.BusinessObjects;
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
-using BelriMex.Constants;
 using BelriMex.Utility;
 
 namespace BelriMex.BusinessObjects.Internal

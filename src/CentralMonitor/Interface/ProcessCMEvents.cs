@@ -5,7 +5,6 @@ using System.Diagnostics;
 using BelriMex.Utility;
 using BelriMex.BusinessObjects;
 using BelriMex.API.Interfaces.BusinessObjects;
-using BelriMex.CentralMonitor.Interface.DAL;
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
 
 namespace BelriMex.CentralMonitor.Interface

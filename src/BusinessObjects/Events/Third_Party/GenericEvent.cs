@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using BelriMex.BusinessObjects;
 using BelriMex.Utility;
-using BelriMex.BusinessObjects.Events.CCTV;
 
 namespace BelriMex.BusinessObjects.Events.Third_Party
 {

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Xml;
 using System.Xml.Serialization;
 
-using BelriMex.BelriMexExceptions;
 using BelriMex.API.Interfaces.BusinessObjects;
 using BelriMex.Utility;
 

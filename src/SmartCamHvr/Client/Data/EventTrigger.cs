@@ -237,7 +237,7 @@ namespace BelriMex.SmartCamHvr.Client.Data
       /// </returns>
       public bool GuidIsOK()
       {
-         return BelriMex.Utilities.myUtil.GuidISOK(this._myGUID);
+         return myUtil.GuidISOK(this._myGUID);
       }
 
       /// <summary>
@@ -309,7 +309,7 @@ namespace BelriMex.SmartCamHvr.Client.Data
 
       public bool HasAEventMotionBlock()
       {
-         return BelriMex.Utilities.myUtil.GuidISOK(this._eventTriggerMotionGUID);
+         return myUtil.GuidISOK(this._eventTriggerMotionGUID);
       }
 
       public bool HasPointOfSaleTrigger()

@@ -6,8 +6,6 @@ using System.Runtime.Remoting.Contexts;
 using BelriMex.SmartCamHvr.Client.Data;
 using System.Xml.Serialization;
 using BelriMex.SmartCamHvr.Client;
-using BelriMex.SmartCamHvr.Client.Engine;
-using BelriMex.SmartCamHvr.Client.Utility;
 using log4net;
 
 

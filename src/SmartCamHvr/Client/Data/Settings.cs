@@ -1,7 +1,6 @@
 using System;
 using BelriMex.SmartCamHvr.Client;
 using BelriMex.SmartCamHvr.Client.Data;
-using BelriMex.SmartCamHvr.Client.Data.Reports;
 using BelriMex.Utilities;
 
 namespace BelriMex.SmartCamHvr.Client.Data

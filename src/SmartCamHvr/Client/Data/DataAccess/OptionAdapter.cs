@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BelriMex.SmartCamHvr.Client.Data.DataObjects;
 using BelriMex.SmartCamHvr.Client.Data.SqlServer;
 
 namespace BelriMex.SmartCamHvr.Client.Data.DataAccess {

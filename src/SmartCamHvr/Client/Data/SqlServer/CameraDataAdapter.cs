@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Text;
 
-using BelriMex.SmartCamHvr.Common;
 using BelriMex.SmartCamHvr.Client.Data.DataAccess;
 
 namespace BelriMex.SmartCamHvr.Client.Data.SqlServer

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using BelriMex.SmartCamHvr.Client.Data.DataAccess;
-using BelriMex.SmartCamHvr.Client.Data.DataObjects;
 
 namespace BelriMex.SmartCamHvr.Client.Data.SqlServer {
   /// <summary>

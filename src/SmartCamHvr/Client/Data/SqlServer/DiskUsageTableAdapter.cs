@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using BelriMex.Zennolio.Data.SqlServer;
 using log4net;
 using BelriMex.SmartCamHvr.Client.Data;
 namespace BelriMex.SmartCamHvr.Client.Data.SqlServer

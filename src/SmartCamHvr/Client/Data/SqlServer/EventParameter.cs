@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using BelriMex.Zennolio.Data.SqlServer;
 
 namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
 {

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
-using BelriMex.SmartCamHvr.Client.Data.DataObjects;
-using BelriMex.SmartCamHvr.Client.Data.Factory;
-using BelriMex.SmartCamHvr.Client.Data.SqlServer.Parameters;
 
 namespace BelriMex.SmartCamHvr.Client.Data.SqlServer {
   /// <summary>

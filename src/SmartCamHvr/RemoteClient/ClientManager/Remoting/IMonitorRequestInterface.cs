@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using BelriMex.SmartCamHvr.RemoteClient.ClientManager.Remoting;
-using BelriMex.SmartCamHvr.Client.Response.Scaffold;
 using BelriMex.SmartCamHvr.Client.Data;
-using BelriMex.SmartCamHvr.Client.Response;
-using BelriMex.API.Interfaces.Remoting;
 
 namespace BelriMex.SmartCamHvr.RemoteClient.ClientManager.Remoting
 {

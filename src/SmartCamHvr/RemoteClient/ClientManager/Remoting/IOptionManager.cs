@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using BelriMex.SmartCamHvr.RemoteClient.ClientManager.Remoting;
-using BelriMex.SmartCamHvr.Client.Response.Scaffold;
 
 using BelriMex.API.Interfaces.BusinessObjects.Enums;
 

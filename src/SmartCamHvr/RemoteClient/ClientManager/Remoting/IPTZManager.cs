@@ -1,5 +1,4 @@
 using BelriMex.SmartCamHvr.RemoteClient.ClientManager.Remoting;
-using BelriMex.SmartCamHvr.Client.Response.Scaffold;
 
 namespace BelriMex.SmartCamHvr.RemoteClient.ClientManager.Remoting
 {

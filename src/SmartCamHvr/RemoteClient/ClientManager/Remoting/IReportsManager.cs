@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using BelriMex.SmartCamHvr.RemoteClient.ClientManager.Remoting;
-using BelriMex.SmartCamHvr.Client.Response.Scaffold;
 
 using System.Data;
 

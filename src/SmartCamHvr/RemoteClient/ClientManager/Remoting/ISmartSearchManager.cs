@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using BelriMex.SmartCamHvr.Client.Response.Scaffold;
 using BelriMex.SmartCamHvr.RemoteClient.ClientManager.Remoting;
 
 using System.Windows.Forms;

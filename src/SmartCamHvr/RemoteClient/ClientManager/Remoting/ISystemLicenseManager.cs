@@ -1,7 +1,6 @@
 using System;
 
 using BelriMex.SmartCamHvr.RemoteClient.ClientManager.Remoting;
-using BelriMex.SmartCamHvr.Client.Response.Scaffold;
 
 namespace BelriMex.SmartCamHvr.RemoteClient.ClientManager.Remoting
 {
