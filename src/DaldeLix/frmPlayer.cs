@@ -1402,15 +1402,16 @@ namespace DaldeLix
             }
             try
             {
-                // The viewer's image goes through a fixed file at the drive root, which is
+                // The viewer's image goes through a fixed file in the temp folder, which is
                 // overwritten on each use.
-                if ( File.Exists( @"C:\ImageEditor.jpg" ) )
+                string imageFile = Path.Combine( Path.GetTempPath(), "ImageEditor.jpg" );
+                if ( File.Exists( imageFile ) )
                 {
-                    File.Delete( @"C:\ImageEditor.jpg" );
+                    File.Delete( imageFile );
                 }
 
-                this.SaveCurrentFrame( @"C:\ImageEditor.jpg", 0, 0 );
-                m_bmpForViewer = new Bitmap( @"C:\ImageEditor.jpg" );
+                this.SaveCurrentFrame( imageFile, 0, 0 );
+                m_bmpForViewer = new Bitmap( imageFile );
             }
             catch
             {

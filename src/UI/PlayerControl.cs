@@ -85,6 +85,8 @@ namespace BelriMex.UI
 
         private int m_framesInMinute = 0;
         private int m_nCurrentFrame;
+        // The frame of the minute last painted; m_nCurrentFrame is the next one to paint.
+        private int m_nPaintedFrame;
         private int m_minutes2play;
         /// <summary>
         /// Our current index to find a frame
@@ -1897,7 +1899,7 @@ namespace BelriMex.UI
                                                     // Draw the camera name if enabled
                                                     if (m_DisplayCameraName)
                                                     {
-                                                        canvas.DrawString(m_videoWindow[index].m_cameraName.ToString(),
+                                                        canvas.DrawString(m_videoWindow[index].m_cameraName ?? "",
                                                                               new System.Drawing.Font("Tahoma", 12),
                                                                               new SolidBrush(cFontColor),
                                                                               0, 0);
@@ -2059,7 +2061,7 @@ namespace BelriMex.UI
                 return false;
             }
 
-            uint frame = (uint)m_nCurrentFrame;
+            uint frame = (uint)m_nPaintedFrame;
 
             int realframe = (int)frame;
             int videoframe = (int)m_sortedFrames[frame].m_videoIndex;
@@ -2784,6 +2786,7 @@ namespace BelriMex.UI
                     if (m_playDirection && m_currentTime > m_videoWindow[file_index].m_video.m_MpegFrames[frameIndex].dtFrame)
                     {
                         int framedisplayed = SetFrame(m_videoWindow[file_index].m_video, frameIndex);
+                        m_nPaintedFrame = frame;
 
                         // resync our position with the frame that was really painted
                         if (!m_scrubbing && framedisplayed != frameIndex)
@@ -2811,6 +2814,7 @@ namespace BelriMex.UI
                         }
 
                         int framedisplayed = SetFrame(m_videoWindow[file_index].m_video, frameIndex);
+                        m_nPaintedFrame = frame;
                         frame--;
                         // In reverse, a jump back to an earlier I-frame counts all the frames
                         // skipped over. For example, asking for frame 10 and painting I-frame 6

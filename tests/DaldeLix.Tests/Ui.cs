@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -24,8 +25,43 @@ namespace DaldeLix.Tests
             return (T)field.GetValue(owner);
         }
 
+        public static void SetField(object owner, string name, object value)
+        {
+            owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
+        }
+
+        public static object Call(object owner, string name, params object[] args)
+        {
+            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+        }
+
+        /// <summary>
+        /// Runs the message loop until the condition holds, for at most the given time.
+        /// </summary>
+        public static bool WaitFor(Func<bool> condition, int milliseconds = 5000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                {
+                    return false;
+                }
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Clicks the item as a mouse click does: its owner's ItemClicked, then its own Click.
+        /// </summary>
         public static void Click(ToolStripItem item)
         {
+            if (item.Owner != null)
+            {
+                Call(item.Owner, "OnItemClicked", new ToolStripItemClickedEventArgs(item));
+            }
             item.PerformClick();
             Application.DoEvents();
         }
