@@ -19,8 +19,9 @@ namespace DaldeLix
         public frmImageEditor(Bitmap image)
         {
             InitializeComponent();
-            m_image = image;
-            m_pictureBoxImage.Image = image;
+            // A copy, as a JPEG that gives no resolution (0 dpi) is not drawn by Mono's PictureBox.
+            m_image = new Bitmap(image);
+            m_pictureBoxImage.Image = m_image;
             ShowZoom();
         }
         #endregion
@@ -56,6 +57,10 @@ namespace DaldeLix
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                m_image.Dispose();
             }
             base.Dispose(disposing);
         }
