@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -51,6 +52,34 @@ namespace DaldeLix.Tests
                 Thread.Sleep(10);
             }
             return true;
+        }
+
+        /// <summary>
+        /// Answers the next dialog that shows a button with this text, such as a message box, by
+        /// clicking it; the text the dialog showed goes to the callback.
+        /// </summary>
+        public static System.Windows.Forms.Timer Answer(string button, Action<Form> seen = null)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    Button target = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
+                    if (target != null)
+                    {
+                        timer.Stop();
+                        if (seen != null)
+                        {
+                            seen(form);
+                        }
+                        target.PerformClick();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            return timer;
         }
 
         /// <summary>
