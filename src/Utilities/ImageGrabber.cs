@@ -1,5 +1,6 @@
 using System;
 using System.Drawing.Imaging;
+using BITMAPFILEHEADER = DaldeLix.frmPlayer.BITMAPFILEHEADER;
 
 namespace BelriMex.Utilities
 {
@@ -34,19 +35,6 @@ namespace BelriMex.Utilities
         CC_SAMPLETYPE_MPEG4AVC_PFRAME = (CC_SAMPLETYPE_MPEG4AVC | 0x0003),
         CC_SAMPLETYPE_MPEG4AVC_BFRAME = (CC_SAMPLETYPE_MPEG4AVC | 0x0004),
         CC_SAMPLETYPE_MPEG4AVC_FRAGMENT = (CC_SAMPLETYPE_MPEG4AVC | 0x0005)
-    };
-
-    /// <summary>
-    /// The 14-byte file header in front of a bitmap's info header.
-    /// </summary>
-    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 1)]
-    public struct BITMAPFILEHEADER
-    {
-        public short bfType;
-        public int bfSize;
-        public short bfReserved1;
-        public short bfReserved2;
-        public int bfOffBits;
     };
 
     // Align items on 1 byte boundaries
