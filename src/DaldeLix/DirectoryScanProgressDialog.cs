@@ -75,6 +75,7 @@ namespace DaldeLix
         {
             // Stop the checking process if it is still going.
             this.scanThread.Abort();
+            this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
         }
 
 
@@ -283,6 +284,7 @@ namespace DaldeLix
             catch (Exception e)
             {
                 MessageBox.Show(e.Message);
+                this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             }
         }
 
