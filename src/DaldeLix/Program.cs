@@ -110,6 +110,7 @@ namespace DaldeLix
                         errorMessage += "Video End Time not found in command line parameters.\r\n";
                     }
                     RemoteConnection.ServerAddress = serverAddress;
+                    RemoteConnection.IsLocalHost = RemoteConnection.GetIsLocalHost(serverAddress);
                     // The ping runs even when -s was missing. StartPing returns false on any
                     // exception, so an empty address adds a connection error too.
                     if (!PingConnection.StartPing(RemoteConnection.ServerAddress))
