@@ -37,8 +37,10 @@ namespace BelriMex.Utilities
 					{
                         try
                         {
-                            // A missing key or a locked file throws here; that entry is left in
-                            // both dictionaries and does not count toward the 100.
+                            // A missing key throws here and a cache still open in a reader is
+                            // skipped (Linux, unlike Windows, deletes an open file); that entry is
+                            // left in both dictionaries and does not count toward the 100.
+                            if (_file_handles[keys[i]].CanRead) continue;
                             File.Delete(CacheFileCollection[keys[i]].Name);
 							nFiles++;
 							_file_handles.Remove(keys[i]);
