@@ -13,14 +13,19 @@ namespace DaldeLix.Tests
     /// File > Scan a directory..., from the point where frmPlayer has the folder and the optional
     /// snapshot and runs DirectoryScanProgressDialog.
     /// </summary>
-    public class ScanTests
+    public class ScanTests : IDisposable
     {
         static readonly DateTime Start = new DateTime(2026, 3, 15, 13, 45, 0, DateTimeKind.Utc);
+        readonly string folder = Recordings.NewFolder();
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
 
         [Fact]
         public void ScanWritesATimelineNamingTheCamerasWithAndWithoutASnapshot()
         {
-            string folder = Recordings.NewFolder();
             Recordings.Write(Path.Combine(folder, "rec_0A_0001.m4v"), 1, Start, 5);
             Recordings.Write(Path.Combine(folder, "rec_0B_0001.m4v"), 2, Start, 5);
             Assert.Equal(new[] { "camera 10 rec_0A_0001.m4v 5", "camera 11 rec_0B_0001.m4v 5" }, Scan(folder, null));
@@ -41,7 +46,6 @@ namespace DaldeLix.Tests
         [Fact]
         public void ABadSnapshotShowsTheErrorAndEndsTheDialog()
         {
-            string folder = Recordings.NewFolder();
             Recordings.Write(Path.Combine(folder, "rec_0A_0001.m4v"), 1, Start, 5);
             string snap = Path.Combine(folder, "bad.snap");
             File.WriteAllText(snap, "<MovieMakerFile />");

@@ -223,7 +223,7 @@ namespace DaldeLix.Tests
                 }
                 // File > Save Video without its file dialog: pause, save, play on
                 wrapper.Pause();
-                saved = (bool)typeof(frmPlayer).GetMethod("SaveVideo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(player, new object[] { export });
+                saved = (bool)Ui.Call(player, "SaveVideo", export);
                 wrapper.Play();
                 return true;
             });
