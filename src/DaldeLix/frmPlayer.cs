@@ -964,13 +964,14 @@ namespace DaldeLix
             }
             else
             {
-                // A single file is always played in one window. Multi-window needs a .mm document
-                // with several cameras.
+                // A single file is always played in one window. Multi-window and 360 need a .mm
+                // document.
                 m_player.SetLayout( 1 );
                 m_multiwindow = false;
                 enableMultiwindowPlaybackToolStripMenuItem.Checked = false;
                 enableMultiwindowPlaybackToolStripMenuItem.Enabled = false;
                 showCameraToolStripMenuItem.Enabled = false;
+                enable360ToolStripMenuItem.Enabled = false;
 
                 VideoFile oFile = new VideoFile();
                 oFile.FileName = this.strDestFileName;
@@ -1231,9 +1232,7 @@ namespace DaldeLix
             }
             else
             {
-                // OrderBy/ThenBy return a new sequence and the result is not assigned, so
-                // list2play keeps its filter order here.
-                list2play.OrderBy( cam => cam.CameraID ).ThenBy( cam => cam.StartAt );
+                list2play = list2play.OrderBy( cam => cam.CameraID ).ThenBy( cam => cam.StartAt ).ToList();
                 bOpened = m_player.OpenVideoFilesEx( list2play );
             }
 
@@ -1428,8 +1427,7 @@ namespace DaldeLix
 
         private void enable360ToolStripMenuItem_Click( object sender, EventArgs e )
         {
-            // Uses strDestFileName, which is the last opened path and may not be a .mm document.
-            StartMovieMakerPlayback( strDestFileName, enable360ToolStripMenuItem.Checked );
+            StartMovieMakerPlayback( m_document, enable360ToolStripMenuItem.Checked );
         }
 
         private void exitToolStripMenuItem_Click( object sender, EventArgs e )

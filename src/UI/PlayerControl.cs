@@ -1220,6 +1220,7 @@ namespace BelriMex.UI
             {
                 m_nCurrentFrame = m_framesInMinute - 1;
             }
+            m_nPaintedFrame = m_nCurrentFrame;
 
             AdjustTime();
 
@@ -1494,9 +1495,10 @@ namespace BelriMex.UI
             m_playDirection = true;
             m_scrolling.Reset();
 
-            // There is no upper bound here. Stepping past the last frame lets DrawAllWindows move
-            // to the next minute.
-            m_nCurrentFrame++;
+            // Steps from the frame on screen; the play loop has already moved m_nCurrentFrame past
+            // it. There is no upper bound here. Stepping past the last frame lets DrawAllWindows
+            // move to the next minute.
+            m_nCurrentFrame = m_nPaintedFrame + 1;
             AdjustTime();
             DrawAllWindows(m_nCurrentFrame, false);
             if (this.OnStatusChanged != null)
@@ -1518,7 +1520,7 @@ namespace BelriMex.UI
             m_playDirection = false;
             m_scrolling.Reset();
 
-            m_nCurrentFrame--;
+            m_nCurrentFrame = m_nPaintedFrame - 1;
             if (m_nCurrentFrame < 0)
                 m_nCurrentFrame = 0; // we should not go over 0
 

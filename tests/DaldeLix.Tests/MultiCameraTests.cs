@@ -28,9 +28,9 @@ namespace DaldeLix.Tests
             Directory.Delete(m_folder, true);
         }
 
-        void Open(string notes)
+        void Open(string notes, int[] cameras = null)
         {
-            m_form = new frmPlayer(Recordings.Document(m_folder, "two", notes, new[] { 3, 7 }, 2, 30));
+            m_form = new frmPlayer(Recordings.Document(m_folder, "two", notes, cameras ?? new[] { 3, 7 }, 2, 30));
             m_player = Ui.Field<PlaybackWrapper>(m_form, "m_player");
             m_player.OnVideoFilePainted += (frame, file) => { lock (m_paintedCameras) m_paintedCameras.Add(file.CameraID); };
         }
@@ -72,11 +72,11 @@ namespace DaldeLix.Tests
         [Fact]
         public void ShowCameraPlaysOnlyThePickedCamera()
         {
-            Open(null);
+            Open(null, new[] { 7, 3 });
             ToolStripItemCollection cameras = Menu("showCameraToolStripMenuItem").DropDownItems;
-            Assert.Equal(new[] { "All Cameras", "Camera 3", "Camera 7" }, cameras.Cast<ToolStripItem>().Select(item => item.Text).ToArray());
+            Assert.Equal(new[] { "All Cameras", "Camera 7", "Camera 3" }, cameras.Cast<ToolStripItem>().Select(item => item.Text).ToArray());
 
-            Ui.Click(cameras[2]);
+            Ui.Click(cameras[1]);
             Assert.Equal(new[] { 7 }, CamerasPaintedNext());
 
             Ui.Click(cameras[0]);

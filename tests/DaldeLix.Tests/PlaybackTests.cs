@@ -50,6 +50,15 @@ namespace DaldeLix.Tests
         }
 
         /// <summary>
+        /// The frame of the single recording that was painted last.
+        /// </summary>
+        int Shown()
+        {
+            byte[] painted = LastPainted;
+            return Enumerable.Range(0, 40).First(n => Recordings.Jpeg(Recordings.FrameColor(1, n)).SequenceEqual(painted));
+        }
+
+        /// <summary>
         /// File > Open on a single recording: what the menu handler runs once the dialog answers.
         /// </summary>
         void OpenSingleRecording()
@@ -87,6 +96,12 @@ namespace DaldeLix.Tests
             Assert.True(Ui.WaitFor(() => Painted > 5));
             Assert.Equal(39, m_controls.m_sbVideo.Maximum);
             Assert.True(Ui.Field<ToolStripMenuItem>(m_form, "saveToolStripMenuItem").Enabled);
+
+            ToolStripMenuItem enable360 = Ui.Field<ToolStripMenuItem>(m_form, "enable360ToolStripMenuItem");
+            Assert.False(enable360.Enabled, "360 needs a .mm document");
+            Ui.Click(enable360);
+            int before = Painted;
+            Assert.True(Ui.WaitFor(() => Painted > before + 3), "the recording goes on playing");
         }
 
         [Fact]
@@ -97,8 +112,21 @@ namespace DaldeLix.Tests
 
             Press("_btnPause");
             Assert.Equal(PlayerControl.MediaStatus.Paused, m_player.GetMediaStatus());
+            Ui.WaitFor(() => false, 300);
+            int shown = Shown();
+            Press("_btnForwardFrame");
+            Ui.WaitFor(() => false, 200);
+            Assert.Equal(shown + 1, Shown());
             Press("_btnPause");
             Assert.Equal(PlayerControl.MediaStatus.Running, m_player.GetMediaStatus());
+            int playing = Painted;
+            Assert.True(Ui.WaitFor(() => Painted > playing + 2));
+            Press("_btnPause");
+            Ui.WaitFor(() => false, 300);
+            shown = Shown();
+            Press("_btnReverseFrame");
+            Ui.WaitFor(() => false, 200);
+            Assert.Equal(shown - 1, Shown());
 
             Press("_btnStop");
             Assert.Equal(PlayerControl.MediaStatus.Stopped, m_player.GetMediaStatus());
