@@ -12,6 +12,11 @@ namespace BelriMex.Utilities
 
 		public static Dictionary<string, FileStream> _file_handles = null;
 
+		/// <summary>
+		/// How many open readers use each remote file's cache handle.
+		/// </summary>
+		public static Dictionary<string, int> _readers = new Dictionary<string, int>();
+
 		public static int FileLimit;
 
 		static int GCCounter = 0;

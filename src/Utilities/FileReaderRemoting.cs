@@ -329,23 +329,22 @@ namespace BelriMex.Utilities
             try
             {
                 // Cache file handles are static and keyed by the remote file name, so a second
-                // reader of the same file replaces the earlier reader's handle.
+                // reader of the same file shares the open handle; Close closes it with the last
+                // reader.
                 if (CacheFile._file_handles == null)
                 {
                     CacheFile._file_handles = new Dictionary<string, FileStream>();
                 }
-                if (CacheFile._file_handles.ContainsKey(m_fileName) && CacheFile._file_handles[m_fileName].CanRead)
+                if (!CacheFile._file_handles.ContainsKey(m_fileName) || !CacheFile._file_handles[m_fileName].CanRead)
                 {
-                    CacheFile._file_handles[m_fileName].Flush();
-                    CacheFile._file_handles[m_fileName].Close();
-                    CacheFile._file_handles[m_fileName].Dispose();
-                    CacheFile._file_handles[m_fileName] = null;                    
+                    FileStream fs =
+                        File.Open(m_tempName, FileMode.OpenOrCreate, FileAccess.ReadWrite,FileShare.Read);
+                    CacheFile._file_handles.Remove(m_fileName);
+                    CacheFile._file_handles.Add(m_fileName, fs);
                 }
-
-                FileStream fs =
-                    File.Open(m_tempName, FileMode.OpenOrCreate, FileAccess.ReadWrite,FileShare.Read);
-                CacheFile._file_handles.Remove(m_fileName);
-                CacheFile._file_handles.Add(m_fileName, fs);
+                int readers;
+                CacheFile._readers.TryGetValue(m_fileName, out readers);
+                CacheFile._readers[m_fileName] = readers + 1;
             }
             catch (Exception ex)
             {
@@ -418,8 +417,8 @@ namespace BelriMex.Utilities
                 m_fileRemoteStream.Close();
                 m_fileRemoteStream.Disconnect();
             }
-            //Close Cache File
-            if (m_fileStream != null)
+            //Close Cache File, unless another reader still uses it
+            if (m_open && m_fileStream != null && --CacheFile._readers[m_fileName] == 0)
             {
                 m_fileStream.Close();
             }
@@ -690,7 +689,12 @@ namespace BelriMex.Utilities
     
         private void TestCacheFilePosition(int size)
         {
-           
+            // A read of no bytes, such as a stream header of length 0, visits no frame: were its
+            // offset recorded, a frame read there later would count as cached and fetch nothing.
+            if (size == 0)
+            {
+                return;
+            }
             bool ret = true;
             bool file_cached = CacheFile.CacheFileCollection.ContainsKey(m_fileName);
             CacheFileParameters _cfp = new CacheFileParameters();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.InteropServices;
 using BelriMex.Utilities;
 
 namespace DaldeLix.Tests
@@ -31,16 +32,17 @@ namespace DaldeLix.Tests
         }
 
         /// <summary>
-        /// Writes path (.m4v) and its .ctf with frames JPEG frames, 1/FramesPerSecond apart.
+        /// Writes path (.m4v) and its .ctf with frames JPEG frames, 1/FramesPerSecond apart;
+        /// noisy frames are 160x120 and larger than two 4 KB pages.
         /// </summary>
-        public static void Write(string path, int camera, DateTime startUtc, int frames)
+        public static void Write(string path, int camera, DateTime startUtc, int frames, bool noisy = false)
         {
             using (FileStream video = File.Create(path))
             using (TriggerFileWriter index = new TriggerFileWriter(Path.ChangeExtension(path, ".ctf"), 10, 10))
             {
                 for (int frame = 0; frame < frames; frame++)
                 {
-                    byte[] jpeg = Jpeg(FrameColor(camera, frame));
+                    byte[] jpeg = Jpeg(FrameColor(camera, frame), noisy);
                     index.WriteEmptyTriggerData((uint)eSampleType.CC_SAMPLETYPE_MJPEG,
                         startUtc.AddMilliseconds(frame * 1000 / FramesPerSecond), (uint)jpeg.Length, (uint)video.Position, (uint)frame);
                     video.Write(jpeg, 0, jpeg.Length);
@@ -48,14 +50,22 @@ namespace DaldeLix.Tests
             }
         }
 
-        public static byte[] Jpeg(Color color)
+        public static byte[] Jpeg(Color color, bool noisy = false)
         {
-            using (Bitmap bitmap = new Bitmap(64, 48))
+            using (Bitmap bitmap = noisy ? new Bitmap(160, 120, PixelFormat.Format24bppRgb) : new Bitmap(64, 48))
             using (MemoryStream stream = new MemoryStream())
             {
                 using (Graphics graphics = Graphics.FromImage(bitmap))
                 {
                     graphics.Clear(color);
+                }
+                if (noisy)
+                {
+                    BitmapData data = bitmap.LockBits(new Rectangle(Point.Empty, bitmap.Size), ImageLockMode.WriteOnly, bitmap.PixelFormat);
+                    byte[] noise = new byte[data.Stride * data.Height];
+                    new Random(color.ToArgb()).NextBytes(noise);
+                    Marshal.Copy(noise, 0, data.Scan0, noise.Length);
+                    bitmap.UnlockBits(data);
                 }
                 bitmap.Save(stream, ImageFormat.Jpeg);
                 return stream.ToArray();

@@ -30,9 +30,9 @@ namespace DaldeLix.Tests
             foreach (int camera in new[] { 0x0A, 0x0B })
             {
                 // 13:45:58 to 13:45:59.9, 13:46:00 to 13:46:01.9 and 13:47:00 to 13:47:01.9
-                Recordings.Write(Recording(camera, 1), camera, Start, Frames);
-                Recordings.Write(Recording(camera, 2), camera, Start.AddSeconds(2), Frames);
-                Recordings.Write(Recording(camera, 3), camera, Start.AddSeconds(62), Frames);
+                Recordings.Write(Recording(camera, 1), camera, Start, Frames, true);
+                Recordings.Write(Recording(camera, 2), camera, Start.AddSeconds(2), Frames, true);
+                Recordings.Write(Recording(camera, 3), camera, Start.AddSeconds(62), Frames, true);
             }
             string users = Path.Combine(Folder, "users.txt");
             File.WriteAllText(users, "viewer:secret\nadmin:adminpw:admin\n");
@@ -174,7 +174,7 @@ namespace DaldeLix.Tests
         [Fact]
         public void ServerModePlaysTheCameraFromTheStartTime()
         {
-            List<byte[]> cameraFrames = Enumerable.Range(0, HvrServerFixture.Frames).Select(n => Recordings.Jpeg(Recordings.FrameColor(0x0B, n))).ToList();
+            List<byte[]> cameraFrames = Enumerable.Range(0, HvrServerFixture.Frames).Select(n => Recordings.Jpeg(Recordings.FrameColor(0x0B, n), true)).ToList();
             foreach (string address in new[] { "127.0.0.1", "127.0.0.2" })
             {
                 List<string> files = null;
@@ -206,7 +206,8 @@ namespace DaldeLix.Tests
         }
 
         /// <summary>
-        /// Save Video through port 6323 writes both files whole into the package, which then plays.
+        /// Save Video through port 6323 writes both files whole into the package, which then plays,
+        /// and the player goes on playing after the export.
         /// </summary>
         [Fact]
         public void SaveVideoExportsAPackageThatPlays()
@@ -214,21 +215,25 @@ namespace DaldeLix.Tests
             string export = Path.Combine(server.Folder, "export", "clip.mm");
             Directory.CreateDirectory(Path.GetDirectoryName(export));
             bool saved = false;
+            int paintedAfter = -1;
             List<string> boxes = RunMain(Args("127.0.0.2", "adminpw"), player =>
             {
                 PlaybackWrapper wrapper = Ui.Field<PlaybackWrapper>(player, "m_player");
-                if (wrapper.GetMediaStatus() != PlayerControl.MediaStatus.Running)
+                if (paintedAfter >= 0 || wrapper.GetMediaStatus() != PlayerControl.MediaStatus.Running)
                 {
-                    return false;
+                    return paintedAfter > 3;
                 }
                 // File > Save Video without its file dialog: pause, save, play on
                 wrapper.Pause();
                 saved = (bool)Ui.Call(player, "SaveVideo", export);
+                paintedAfter = 0;
+                wrapper.OnVideoFilePainted += (frame, file) => paintedAfter++;
                 wrapper.Play();
-                return true;
+                return false;
             });
 
             Assert.True(saved);
+            Assert.True(paintedAfter > 3, "the player goes on playing after the export");
             Assert.Equal(new[] { "The video has been exported successfully" }, boxes);
             string[] exported = Directory.GetFiles(Path.Combine(server.Folder, "export", "clip"), "*.m4v").OrderBy(name => name).ToArray();
             Assert.Equal(2, exported.Length);
