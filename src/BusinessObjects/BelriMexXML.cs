@@ -784,6 +784,7 @@ namespace BelriMex.BusinessObjects
     /// Live-video flag plus the time of the status reading in recorder-local ticks.
     /// </summary>
     [XmlRoot("HVRCAMERAVIDEOSTATUS")]
+    [DataContract]
     [KnownType(typeof(DVRCameraSignalLoss))]
     [KnownType(typeof(HVRCameraState))]
     public class HVRCameraVideoStatus : HVRCameraBase
@@ -814,6 +815,7 @@ namespace BelriMex.BusinessObjects
             _statusDateHVRLocal = c.VideoStatusDateHVRLocal;
         }
 
+        [DataMember]
         [XmlElement("LIVEVIDEOOKINT", Form = XmlSchemaForm.Unqualified, DataType = "int")]
         public int LiveVideoOKInt
         {
@@ -910,9 +912,9 @@ namespace BelriMex.BusinessObjects
         { 
             _errorDate.DateUTC = DateTime.UtcNow;
             _errorMsg = ex.Message;
-            // StackTrace is null for an exception that was never thrown, and the Trim in the
-            // getter would then throw.
-            _stackTrace = ex.StackTrace;
+            // StackTrace is null for an exception that was never thrown, so it is stored as
+            // empty text.
+            _stackTrace = ex.StackTrace ?? "";
         }
 
         [XmlElement("ERRORMSG", Form = XmlSchemaForm.Unqualified, DataType = "string")]

@@ -14,6 +14,7 @@ namespace BelriMex.BusinessObjects
     /// setting; it adds these to the base camera video status.
     /// </summary>
     [XmlRootAttribute("DVRCAMERASIGNALLOSS", Namespace = "", IsNullable = false)]
+    [DataContract]
     public class DVRCameraSignalLoss : HVRCameraVideoStatus
     {
         private DateTime _eventUTC = DateTime.MinValue;
