@@ -38,10 +38,9 @@ namespace BelriMex.BusinessObjects
 
         public CICommData() { }
         /// <summary>
-        /// A non-CICommData implementation becomes null through the "as" cast, and the copy
-        /// constructor then throws.
+        /// Copies the addressing values from any ICICommData implementation.
         /// </summary>
-        public CICommData(ICICommData CopyFrom) : this(CopyFrom as CICommData) { }
+        public CICommData(ICICommData CopyFrom) : this(CopyFrom.FromComputer, CopyFrom.FromComputerUniqueName, CopyFrom.ToComputer, CopyFrom.ToComputerUniqueName, CopyFrom.DeviceAddress, CopyFrom.DeviceGUID, (ServicesEnum)CopyFrom.ToService, (ServicesEnum)CopyFrom.FromService) { }
         public CICommData(CICommData CopyFrom)
         {
             this.DeviceAddress = CopyFrom.DeviceAddress;
