@@ -296,9 +296,9 @@ namespace BelriMex.BusinessObjects
 					return (int)_classification;
 			}
 
-			// Any value, int.MinValue included, makes the field non-null, so setting int.MinValue
-			// still makes CameraBasedAnalytics true while the getter reports "not set".
-			set { _classification = value; }
+			// int.MinValue clears the field to null, matching the getter's "not set"; any other
+			// value makes CameraBasedAnalytics true.
+			set { _classification = (value == int.MinValue) ? (int?)null : value; }
 		}
 
 
@@ -718,7 +718,7 @@ namespace BelriMex.BusinessObjects
 					if (RuleDescription == "")
 						return "<RuleDesc />";
 					else
-						return "<RuleDesc>" + RuleDescription + "</RuleDesc>";
+						return "<RuleDesc>" + XMLHelper.XMLFriendlyString(RuleDescription) + "</RuleDesc>";
 				}
 				return "";
 			}
@@ -737,7 +737,7 @@ namespace BelriMex.BusinessObjects
 					if (AnalyticsEventTypeDesc == "")
 						return "<AnalyticTypeDesc />";
 					else
-						return "<AnalyticTypeDesc>" + AnalyticsEventTypeDesc 
+						return "<AnalyticTypeDesc>" + XMLHelper.XMLFriendlyString(AnalyticsEventTypeDesc) 
 							+ "</AnalyticTypeDesc>";
 				}
 				return "";
