@@ -13,7 +13,7 @@ namespace BelriMex.BusinessObjects
 		private DateTime _hourStartUTC = DateTime.MinValue;
 		private DateTime _firstVideoUTC = DateTime.MinValue;
 		private DateTime _lastVideoUTC = DateTime.MinValue;
-		private int _minToLocal = (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes;
+		private int _minToLocal = (int)Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes);
 		private DateTime _archiveFirstVideoUTC = DateTime.MinValue;
 		private DateTime _archiveLastVideoUTC = DateTime.MinValue;
 		//used private members for these for data formatting
