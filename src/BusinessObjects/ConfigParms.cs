@@ -221,19 +221,19 @@ namespace BelriMex.BusinessObjects
 
         private string ParentKeyXML
         {
-            // The keys and the value are written without XMLFriendlyString, so their text goes out
-            // as stored.
-            get { return "<ParentKey>" + _parentKey + "</ParentKey>"; }
+            // The keys and the value are escaped before they are written, so markup characters go
+            // out as text.
+            get { return "<ParentKey>" + XMLHelper.XMLFriendlyString(_parentKey) + "</ParentKey>"; }
         }
 
         private string SubKeyXML
         {
-            get { return "<SubKey>" + _subKey + "</SubKey>"; }
+            get { return "<SubKey>" + XMLHelper.XMLFriendlyString(_subKey) + "</SubKey>"; }
         }
 
         private string ValueXML
         {
-            get { return "<Value>" + _value + "</Value>"; }
+            get { return "<Value>" + XMLHelper.XMLFriendlyString(_value) + "</Value>"; }
         }
         private string VisibleXML
         {
