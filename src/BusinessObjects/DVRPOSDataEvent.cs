@@ -67,8 +67,8 @@ namespace BelriMex.BusinessObjects
         }
 
         /// <summary>
-        /// newT is built with the event's time and offset but is never stored; the terminal that
-        /// was passed in is added as it is, with its own time.
+        /// newT is built with the event's time and offset and is stored in place of the terminal
+        /// that was passed in.
         /// </summary>
         public int AddTerminal(DVRPOSTerminalSignalLoss t)
         {
@@ -78,7 +78,7 @@ namespace BelriMex.BusinessObjects
             newT.IsReceivingData = t.IsReceivingData;
             newT.TerminalNumber = t.TerminalNumber;
 
-            return listTerminals.Add(t);
+            return listTerminals.Add(newT);
         }
 
         /// <summary>
