@@ -81,7 +81,7 @@ namespace BelriMex.BusinessObjects
         /// The default is this machine's UTC offset when the object is created, e.g. 120 for UTC+2;
         /// a received value replaces it with the sender's offset.
         /// </summary>
-        private int _minToLocal = (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes;
+        private int _minToLocal = (int)Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes);
         [DataMember]
         [XmlElement("MINTOLOCAL", Form = XmlSchemaForm.Unqualified, DataType = "int")]
         public int MinToLocal
