@@ -11,7 +11,7 @@ namespace BelriMex.BusinessObjects
         /// This is the local machine's UTC offset in minutes at construction time. For example,
         /// UTC-5 gives -300.
         /// </summary>
-        private int _minToLocal = (int)(System.DateTime.Now - System.DateTime.UtcNow).TotalMinutes;
+        private int _minToLocal = (int)TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow).TotalMinutes;
 
         #endregion
 
@@ -82,7 +82,7 @@ namespace BelriMex.BusinessObjects
                 // The input is converted to UTC using this machine's zone, and the offset is reset
                 // to this machine's current value. An offset set earlier is replaced.
                 _aDate = value.ToUniversalTime();
-                _minToLocal = (int)(System.DateTime.Now - System.DateTime.UtcNow).TotalMinutes;
+                _minToLocal = (int)TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow).TotalMinutes;
             }
         }
         #endregion

@@ -73,7 +73,7 @@ namespace BelriMex.BusinessObjects
         /// Captured at construction as the machine's current UTC offset in minutes. For example,
         /// UTC+2 gives 120. Later daylight-saving changes do not update it.
         /// </summary>
-        private Int32 _minToLocal = (Int32) (DateTime.Now - DateTime.UtcNow).TotalMinutes;
+        private Int32 _minToLocal = (Int32) Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes);
         private bool _supportOptions = false;
         #endregion
 

@@ -35,7 +35,7 @@ namespace BelriMex.BusinessObjects
         /// Local offset in minutes taken at construction, as in the video request log; for UTC+1 it
         /// is 60.
         /// </summary>
-        private int _minToLocal = (int)(System.DateTime.Now - System.DateTime.UtcNow).TotalMinutes;
+        private int _minToLocal = (int)Math.Round((System.DateTime.Now - System.DateTime.UtcNow).TotalMinutes);
 
 
         public HVRDriveData()

@@ -36,7 +36,7 @@ namespace BelriMex.BusinessObjects
         /// two clock reads can straddle a tick, so the value may be off by a fraction that the cast
         /// truncates.
         /// </summary>
-        private int _dvrMinToUTC = (int)(DateTime.UtcNow - DateTime.Now).TotalMinutes;
+        private int _dvrMinToUTC = (int)Math.Round((DateTime.UtcNow - DateTime.Now).TotalMinutes);
         #endregion
         #region private methods
 

@@ -20,7 +20,7 @@ namespace BelriMex.BusinessObjects
         /// UTC+2 gives 120. Both clock reads are separate calls, so the value can be off by one
         /// minute.
         /// </summary>
-        private int _minToLocal = (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes;
+        private int _minToLocal = (int)Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes);
         private bool _nativeFormat;
         private VideoRequestVideoType _vtype = VideoRequestVideoType.JPEG;
         private DateTime _startDateHVRLocal = DateTime.MinValue;

@@ -24,7 +24,7 @@ namespace BelriMex.BusinessObjects
 		/// The default offset is this machine's local offset from UTC, truncated to whole minutes,
 		/// when the object is built.
 		/// </summary>
-		private short _minToHVRLocal = (short)(DateTime.Now - DateTime.UtcNow).TotalMinutes;
+		private short _minToHVRLocal = (short)Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes);
 		private double _posdbSizeMB;
 		private long _numOfTransactions;
 		private List<HVRPOSTerminalInfo> _terminals = new List<HVRPOSTerminalInfo>();

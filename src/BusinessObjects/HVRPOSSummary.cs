@@ -23,12 +23,12 @@ namespace BelriMex.BusinessObjects
 		/// Offset from UTC to this machine's local time at construction, in whole minutes; for
 		/// UTC-5 this is -300 and the next field is +300.
 		/// </summary>
-		private int _minToHVRLocal = (int) DateTime.Now.Subtract(DateTime.UtcNow).TotalMinutes;
+		private int _minToHVRLocal = (int) Math.Round(DateTime.Now.Subtract(DateTime.UtcNow).TotalMinutes);
 		/// <summary>
 		/// Always the negation of the local offset when both are computed together; serialized
 		/// separately as MINTOUTC.
 		/// </summary>
-		private int _minToHVRUTC = (int) DateTime.UtcNow.Subtract(DateTime.Now).TotalMinutes;
+		private int _minToHVRUTC = (int) Math.Round(DateTime.UtcNow.Subtract(DateTime.Now).TotalMinutes);
 		private int _salesTransCount = 0;
 		private int _refundTransCount = 0;
 		private decimal _salesDollarAmount = 0;

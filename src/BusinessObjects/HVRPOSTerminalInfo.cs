@@ -20,7 +20,7 @@ namespace BelriMex.BusinessObjects
         /// Defaults to this machine's offset from UTC at the moment of construction, e.g. -300 for
         /// UTC-5. The offset is not updated across a DST change.
         /// </summary>
-        private short _minToHVRLocal = (short)(DateTime.Now - DateTime.UtcNow).TotalMinutes;
+        private short _minToHVRLocal = (short)Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes);
         private string _terminalNumber = "";
         private int _terminalIDOnHVR = 0;
 
