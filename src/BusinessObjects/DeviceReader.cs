@@ -445,7 +445,7 @@ namespace BelriMex.BusinessObjects
                 }
                 else
                 {
-                    return "<Password>" + this.Password + "</Password>";
+                    return "<Password>" + XMLHelper.XMLFriendlyString(this.Password) + "</Password>";
                 }
             }
         }
