@@ -23,7 +23,7 @@ namespace BelriMex.BusinessObjects
             this.EventInfoType = BelriMex.API.Interfaces.BusinessObjects.Enums.EventInfoTypeEnum.OnEnrollFinger;
             this.EventDateTime = DateTime.UtcNow;//Unknown since the device uses GMT when recording this event
             // Server offset from UTC in minutes: UTC+2 gives 120, and UTC-5 gives -300.
-            this.MinutesToLocal = (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes;
+            this.MinutesToLocal = (int)TimeZoneInfo.Local.GetUtcOffset(this.EventDateTime).TotalMinutes;
         }
         /// <summary>
         /// Takes the caller's time and offset instead of the current UTC time.
@@ -48,7 +48,7 @@ namespace BelriMex.BusinessObjects
         {
             this.EventInfoType = BelriMex.API.Interfaces.BusinessObjects.Enums.EventInfoTypeEnum.OnEnrollFinger;
             this.EventDateTime = DateTime.UtcNow;//Unknown since the device uses GMT when recording this event
-            this.MinutesToLocal = (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes;
+            this.MinutesToLocal = (int)TimeZoneInfo.Local.GetUtcOffset(this.EventDateTime).TotalMinutes;
             this.PIN = PIN;
             this._actionResult = ActionResult;
             this._fingerIndex = FingerIndex;
