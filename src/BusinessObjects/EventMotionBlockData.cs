@@ -37,6 +37,7 @@ namespace BelriMex.BusinessObjects
             this.MotionCol = copyMe.MotionCol;
             this.MotionRow = copyMe.MotionRow;
             this.HasMotion = copyMe.HasMotion;
+            this.CellID = copyMe.CellID;
         }
 
         [XmlElement("CELLID", Form = System.Xml.Schema.XmlSchemaForm.Unqualified, DataType = "int")]
