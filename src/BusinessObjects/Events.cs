@@ -36,7 +36,7 @@ namespace BelriMex.BusinessObjects
         {
             // The offset is computed again in the constructor, with the same result as the field
             // initializer in the normal case.
-            TimeSpan span = System.DateTime.Now - System.DateTime.UtcNow;            
+            TimeSpan span = TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow);
             _minToLocal = (int)span.TotalMinutes;
         }
 
