@@ -553,7 +553,7 @@ namespace BelriMex.BusinessObjects
 
         /// <summary>
         /// This is a copy constructor. Fields without trimming or side effects are copied directly;
-        /// the others go through their setters, which trim again. CameraModel is not copied here.
+        /// the others go through their setters, which trim again. CameraModel is copied the same way.
         /// </summary>
         public HVRCameraState(HVRCameraState c)
             : base(c)
@@ -588,6 +588,7 @@ namespace BelriMex.BusinessObjects
             Sequence = c.Sequence;
             // Copying the bool Last10Set also sets Last10SetInt, since both share one field.
             Last10Set = c.Last10Set;
+            CameraModel = c.CameraModel;
             FirmwareVersion = c.FirmwareVersion;
             MACAddress = c.MACAddress;
             SerialNumber = c.SerialNumber;
