@@ -52,6 +52,9 @@ namespace BelriMex.BusinessObjects
             _totalFramesDB = h.TotalFramesDB;
             _usedKDB = h.UsedKDB;
             _usedKReal = h.UsedKReal;
+            _driveModel = h.DriveModel;
+            _firmwareRev = h.FirmwareRev;
+            _temperature = h.DriveTemperature;
             _active = h.DriveActive;
             _enabled = h.DriveEnabled;
             _inactiveCount = h.InactiveCount;
