@@ -90,10 +90,11 @@ namespace BelriMex.BusinessObjects
             : base((HVRFileRequest)copyMe)
         {
 
-            // Only the encryption flag and file type are copied here; local time and UTC offset
-            // take fresh defaults from this machine.
+            // The encryption flag, file type, local time and UTC offset are all copied here.
             this.IsVideoToCentralEncrypted = copyMe.IsVideoToCentralEncrypted;
             this.FileType = copyMe.FileType;
+            this._dvrLocalTime = copyMe._dvrLocalTime;
+            this._dvrMinToUTC = copyMe._dvrMinToUTC;
 
         }
 
