@@ -156,10 +156,10 @@ namespace BelriMex.BusinessObjects
         #region XML FIELDS
 
         /// <summary>
-        /// The name goes out without XMLFriendlyString, unlike TNUM and Msg in the other messages.
+        /// The name is escaped for XML before it goes out.
         /// </summary>
         private string OptionCategoryNameXML {
-            get { return "<CAT>" + OptionCategoryName + "</CAT>"; }
+            get { return "<CAT>" + BelriMex.Utility.XMLHelper.XMLFriendlyString(OptionCategoryName) + "</CAT>"; }
         }
 
         #endregion
