@@ -42,8 +42,7 @@ namespace BelriMex.BusinessObjects
 		}
 
         /// <summary>
-        /// Copies every field except MedianSalesDollarAmount and MinutesToUTCHVR, which keep their
-        /// defaults from this machine's current offset.
+        /// Copies every field.
         /// </summary>
         public HVRPOSSummary(HVRPOSSummary copyMe)
         {
@@ -53,8 +52,10 @@ namespace BelriMex.BusinessObjects
             MinToHVRLocal = copyMe.MinToHVRLocal;
             SalesDollarAmount = copyMe.SalesDollarAmount;
             RefundDollarAmount = copyMe.RefundDollarAmount;
+            MedianSalesDollarAmount = copyMe.MedianSalesDollarAmount;
             SalesTransactionCount = copyMe.SalesTransactionCount;
             RefundTransactionCount = copyMe.RefundTransactionCount;
+            MinutesToUTCHVR = copyMe.MinutesToUTCHVR;
         }
 
 		[XmlElement("HVRGUID", Form=System.Xml.Schema.XmlSchemaForm.Unqualified, DataType = "string")]
