@@ -23,7 +23,7 @@ namespace BelriMex.BusinessObjects
         /// built; for UTC+2 it is 120, for UTC-5 it is -300. A deserialized record replaces it with
         /// the sender's offset.
         /// </summary>
-        private int _minToLocal = (int)((TimeSpan)(System.DateTime.Now - System.DateTime.UtcNow)).TotalMinutes;
+        private int _minToLocal = (int)TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow).TotalMinutes;
         private string _logmsg = "";
         private bool _isError = false;
         private bool _isDone = false;
