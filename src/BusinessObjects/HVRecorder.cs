@@ -66,8 +66,8 @@ namespace BelriMex.BusinessObjects
 
         /// <summary>
         /// Copy constructor. The address list is rebuilt element by element, so later changes to
-        /// either object's list do not reach the other. The camera update interval is not copied
-        /// and keeps its default of 5.
+        /// either object's list do not reach the other. The camera update interval is copied
+        /// as well.
         /// </summary>
         public HVRecorder(HVRecorder h)
             : base(h)
@@ -75,6 +75,7 @@ namespace BelriMex.BusinessObjects
             this.HVRGuid = h.HVRGuid;
             this.SerialNumber = h.SerialNumber;
             this.HeartbeatSeconds = h.HeartbeatSeconds;
+            this.CameraUpdateMinutes = h.CameraUpdateMinutes;
             this.UserName= h.UserName;
             this.Password = h.Password;
             this.DVRName = h.DVRName;
