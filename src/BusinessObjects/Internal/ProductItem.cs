@@ -393,6 +393,7 @@ namespace BelriMex.BusinessObjects.Internal
             // CopyDataFrom resets the substitute list, so the substitutes must be added after it,
             // not before.
             CopyDataFrom(copyMe);            
+            this.ProductItemID = copyMe.ProductItemID;
             foreach (ProductItem sub in copyMe.SubstituteItems)
                 this.SubstituteAddItem(sub);
         }
@@ -410,6 +411,7 @@ namespace BelriMex.BusinessObjects.Internal
             // With includeSubstituteItems false the copy has an empty substitute list, which
             // avoids walking a large substitute tree.
             CopyDataFrom(copyMe);
+            this.ProductItemID = copyMe.ProductItemID;
             if (includeSubstituteItems)
             {
                 foreach (ProductItem sub in copyMe.SubstituteItems)
