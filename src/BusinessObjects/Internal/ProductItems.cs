@@ -242,7 +242,7 @@ namespace BelriMex.BusinessObjects.Internal
 						}
 					}
 				}
-				else
+				else if (pItems.Exists(delegate(ProductItem p) { return object.ReferenceEquals(p, item); }) == false)
 					pItems.Add(item);
 			}
 			return pItems;
