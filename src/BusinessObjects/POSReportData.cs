@@ -28,7 +28,7 @@ namespace BelriMex.BusinessObjects
         /// Defaults to the offset of the machine creating the object, rounded toward zero to whole
         /// minutes. For UTC+5:30 this gives 330.
         /// </summary>
-        short _minToHVRLocal = (short)(DateTime.Now - DateTime.UtcNow).TotalMinutes;
+        short _minToHVRLocal = (short)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalMinutes;
         string _register = "", _cashier ="";
         int _transactionNumber = 0;
         #endregion
