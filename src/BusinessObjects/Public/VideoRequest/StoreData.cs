@@ -113,7 +113,7 @@ namespace BelriMex.BusinessObjects.Public.VideoRequest
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (StoreNumberString ?? "").ToLower().GetHashCode();
         }
         #endregion
     }
