@@ -273,7 +273,7 @@ namespace BelriMex.BusinessObjects
                 byte[] name = new byte[20];
                 byte[] copyMe = new byte[20];
                 copyMe = System.Text.Encoding.Default.GetBytes(Name);
-                Array.Copy(copyMe, name, (Name.Length > 20 ? 20 : Name.Length));
+                Array.Copy(copyMe, name, (copyMe.Length > 20 ? 20 : copyMe.Length));
                 return name;
             }
         }
@@ -287,7 +287,7 @@ namespace BelriMex.BusinessObjects
                 byte[] password = new byte[20];
                 byte[] copyMe = new byte[20];
                 copyMe = System.Text.Encoding.Default.GetBytes(Password);
-                Array.Copy(copyMe, password, (Password.Length > 20 ? 20 : Password.Length));
+                Array.Copy(copyMe, password, (copyMe.Length > 20 ? 20 : copyMe.Length));
                 // A password whose first byte is '-' is sent as twenty zero bytes, the same as an
                 // empty password.
                 if (password[0] == 0x2D) { //0x2D = char:- 
@@ -380,7 +380,7 @@ namespace BelriMex.BusinessObjects
                 {
                     return "<Password />";
                 }
-                return "<Password>" + this.Password + "</Password>";
+                return "<Password>" + XMLHelper.XMLFriendlyString(this.Password) + "</Password>";
             }
         }
 
