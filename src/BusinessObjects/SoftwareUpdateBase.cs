@@ -112,7 +112,7 @@ namespace BelriMex.BusinessObjects {
         /// object is created. Example: UTC+2 gives 120. A received value replaces it with the
         /// sender's offset.
         /// </summary>
-        int _minToLocal = (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes;
+        int _minToLocal = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalMinutes;
         DateTime _updateNotified = DateTime.MinValue;
         DateTime _updateDownloaded = DateTime.MinValue;
         DateTime _updateInstalled = DateTime.MinValue;
@@ -341,7 +341,7 @@ namespace BelriMex.BusinessObjects {
         /// This class keeps its own offset, computed the same way as in SoftwareUpdateStatus and
         /// exchanged under the same MINTOLOCAL element.
         /// </summary>
-        int _minToLocal = (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes;
+        int _minToLocal = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalMinutes;
         DateTime _logEntryDateUTC = DateTime.MinValue;
         bool _isError = false;
 
