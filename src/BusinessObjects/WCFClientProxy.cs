@@ -284,6 +284,7 @@ public class DVRAnalyticsEvent : DVREventInfoBase
         this.RuleDescription = copyFrom.RuleDescription;
         this.AnalyticsEventType = copyFrom.AnalyticsEventType;
         this.ObjectClassName = copyFrom.ObjectClassName;
+        this.ZoneID = copyFrom.ZoneID;
     }
 
     [XmlIgnore]
@@ -327,7 +328,7 @@ private string ZoneIDXML
             if (RuleDescription == "")
                 return "<RuleDesc />";
             else
-                return "<RuleDesc>" + RuleDescription + "</RuleDesc>";
+                return "<RuleDesc>" + BelriMex.Utility.XMLHelper.XMLFriendlyString(RuleDescription) + "</RuleDesc>";
         }
     }
 
@@ -338,7 +339,7 @@ private string ZoneIDXML
             if (ObjectClassName == "")
                 return "<ObjectClassName />";
             else
-                return "<ObjectClassName>" + ObjectClassName + "</ObjectClassName>";
+                return "<ObjectClassName>" + BelriMex.Utility.XMLHelper.XMLFriendlyString(ObjectClassName) + "</ObjectClassName>";
         }
     }
 
@@ -349,7 +350,7 @@ private string ZoneIDXML
             if (AnalyticsEventTypeDesc == "")
                 return "<AnalyticTypeDesc />";
             else
-                return "<AnalyticTypeDesc>" + AnalyticsEventTypeDesc + "</AnalyticTypeDesc>";
+                return "<AnalyticTypeDesc>" + BelriMex.Utility.XMLHelper.XMLFriendlyString(AnalyticsEventTypeDesc) + "</AnalyticTypeDesc>";
         }
     }
 
@@ -373,7 +374,7 @@ private string ZoneIDXML
     {
         get
         {
-            return "<Zone>" + this.ZoneName + "</Zone>";
+            return "<Zone>" + BelriMex.Utility.XMLHelper.XMLFriendlyString(this.ZoneName) + "</Zone>";
         }
     }
 
@@ -674,7 +675,7 @@ public class EventEventNum : EventInfoRowBase
         get { return "<EventNumber>" + this._eventNum.ToString() + "</EventNumber>"; }
     }
     public EventEventNum() {
-        this.EventInfoType = BelriMex.API.Interfaces.BusinessObjects.Enums.EventInfoTypeEnum.CardEvent;
+        this.EventInfoType = BelriMex.API.Interfaces.BusinessObjects.Enums.EventInfoTypeEnum.EventNumber;
     } //endof EventEventNum const()
 
     public EventEventNum(DateTime EventTime, int MinutesToLocal, int EventNum) 
