@@ -144,9 +144,9 @@ namespace BelriMex.BusinessObjects
                 s += EventNameXML;
                 s += EventDescriptionXML;
 
-                // Reads _listCamData directly without the null guard the other members use. With
+                // Guards _listCamData against null like the other members. With
                 // no cameras a self-closing placeholder tag is written.
-                if (_listCamData.Count > 0)
+                if (_listCamData != null && _listCamData.Count > 0)
                 {
                     foreach (MotionEventCamera e in EventCameras)
                         s += e.XMLString;
