@@ -371,7 +371,7 @@ namespace BelriMex.BusinessObjects
 		{
 			get
 			{
-				return "<POSDBMB>" + POSDBSizeMB.ToString() + "</POSDBMB>";
+				return "<POSDBMB>" + POSDBSizeMB.ToString(System.Globalization.CultureInfo.InvariantCulture) + "</POSDBMB>";
 			}
 		}
 

@@ -563,7 +563,7 @@ namespace BelriMex.BusinessObjects
         {
             // The element is left out entirely when the value is zero or negative, rather than
             // written empty.
-            get { return (this.MemoryMB > 0) ? "<RAMMB>" + this.MemoryMB.ToString() + "</RAMMB>" : ""; }
+            get { return (this.MemoryMB > 0) ? "<RAMMB>" + this.MemoryMB.ToString(System.Globalization.CultureInfo.InvariantCulture) + "</RAMMB>" : ""; }
         }
 
         private string CPUNameXML

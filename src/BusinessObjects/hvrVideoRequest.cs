@@ -142,7 +142,7 @@ namespace BelriMex.BusinessObjects
         {
             get
             {
-                return "<FPM>" + FPM.ToString() + "</FPM>";
+                return "<FPM>" + FPM.ToString(System.Globalization.CultureInfo.InvariantCulture) + "</FPM>";
             }
         }
         string FrameRateXML
