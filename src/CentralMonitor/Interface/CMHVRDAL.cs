@@ -411,7 +411,7 @@ namespace BelriMex.CentralMonitor.Interface
                                     if (sqlException.Number == 1205)
                                     {
                                         //deadlock
-                                        if (tries < 3)
+                                        if (tries < 2)
                                         {
                                             Thread.Sleep(100);
                                             tries++;
@@ -551,7 +551,7 @@ namespace BelriMex.CentralMonitor.Interface
                 }
             }
             catch
-            { }
+            { throw; }
 
             return exists;
         }
@@ -630,9 +630,10 @@ namespace BelriMex.CentralMonitor.Interface
             }
             catch (Exception e)
             {
-                // Errors are only traced here, and the method returns false. Callers then handle
-                // the case as "not installed".
+                // Errors are traced here and rethrown, so callers do not handle them as "not
+                // installed".
                 System.Diagnostics.Trace.WriteLine("Error trying to check if a stored procedure exists: " + e.ToString());
+                throw;
             }
 
             return exists;
