@@ -747,11 +747,21 @@ namespace BelriMex.CentralMonitor.Interface
             if (logData.EmailThisEntry)
             {
                 // DateTime.MinValue skips the interval check, so an email goes out every time.
-                LogCM(logData.GetCentralLog(), DateTime.MinValue);
+                if (deleteOlderCLEntries)
+                    LogCM(logData.GetCentralLog(), DateTime.MinValue);
+                else
+                {
+                    CentralLog _cLogEntry = logData.GetCentralLog();
+                    LogCentralLogOptionCentral(_cLogEntry, true);
+                    SendEmail(_cLogEntry, true);
+                }
             }
             else
             {
-                LogCM(logData.GetCentralLog());
+                if (deleteOlderCLEntries)
+                    LogCM(logData.GetCentralLog());
+                else
+                    LogCentralLogOptionCentral(logData.GetCentralLog(), true);
             }
         }
 
