@@ -82,8 +82,9 @@ namespace DaldeLix
 
         /// <summary>
         /// Cancel code 1 closes with no copy and no message. Codes 0 and 2 copy the top-level files
-        /// of ExtPlayer next to the export, skipping subfolders, and report success. Any
-        /// IOException, including a file that already exists, silently stops the remaining copies.
+        /// of ExtPlayer next to the export, skipping subfolders, and report success, or the
+        /// disk-write warning when the export failed. Any IOException, including a file that
+        /// already exists, silently stops the remaining copies.
         /// </summary>
         private void EndExport()
         {
@@ -105,7 +106,7 @@ namespace DaldeLix
                 }
             }
             catch (IOException) { }
-            this.OnDone(true);
+            this.OnDone(!this.saveVideo.IsFailed());
         }
 
         /// <summary>

@@ -39,6 +39,11 @@ namespace DaldeLix
       return m_done;
     }
 
+    public bool IsFailed()
+    {
+      return m_failed;
+    }
+
     public string Notes
     {
       set
@@ -70,8 +75,11 @@ namespace DaldeLix
         m_Thread.Priority = ThreadPriority.Lowest;
         m_Thread.Start(this);
       }
-      catch (Exception)
+      catch (Exception ex)
       {
+        CLogFile.Log(ex);
+        m_failed = true;
+        m_done = true;
       }
     }
 
@@ -191,6 +199,7 @@ namespace DaldeLix
       catch (Exception ex)
       {
         CLogFile.Log(ex);
+        m_failed = true;
       }
       finally
       {
@@ -375,6 +384,8 @@ namespace DaldeLix
     }
 
     private bool m_done = false;
+
+    private bool m_failed = false;
 
     private string m_notes;
 

@@ -207,13 +207,16 @@ namespace DaldeLix.Tests
 
         /// <summary>
         /// Save Video through port 6323 writes both files whole into the package, which then plays,
-        /// and the player goes on playing after the export.
+        /// and the player goes on playing after the export. An export whose folder cannot be made,
+        /// as a file has its name, ends when Cancel is pressed.
         /// </summary>
         [Fact]
         public void SaveVideoExportsAPackageThatPlays()
         {
             string export = Path.Combine(server.Folder, "export", "clip.mm");
+            string taken = Path.Combine(server.Folder, "export", "taken.mm");
             Directory.CreateDirectory(Path.GetDirectoryName(export));
+            File.WriteAllText(Path.ChangeExtension(taken, null), "");
             bool saved = false;
             int paintedAfter = -1;
             List<string> boxes = RunMain(Args("127.0.0.2", "adminpw"), player =>
@@ -226,6 +229,8 @@ namespace DaldeLix.Tests
                 // File > Save Video without its file dialog: pause, save, play on
                 wrapper.Pause();
                 saved = (bool)Ui.Call(player, "SaveVideo", export);
+                Ui.Answer("Cancel");
+                Ui.Call(player, "SaveVideo", taken);
                 paintedAfter = 0;
                 wrapper.OnVideoFilePainted += (frame, file) => paintedAfter++;
                 wrapper.Play();
@@ -234,7 +239,7 @@ namespace DaldeLix.Tests
 
             Assert.True(saved);
             Assert.True(paintedAfter > 3, "the player goes on playing after the export");
-            Assert.Equal(new[] { "The video has been exported successfully" }, boxes);
+            Assert.Equal(new[] { "The video has been exported successfully", "Would you like to save the video that has been exported so far?" }, boxes);
             string[] exported = Directory.GetFiles(Path.Combine(server.Folder, "export", "clip"), "*.m4v").OrderBy(name => name).ToArray();
             Assert.Equal(2, exported.Length);
             Assert.Equal(File.ReadAllBytes(server.Recording(0x0B, 1)), File.ReadAllBytes(exported[0]));
