@@ -160,7 +160,7 @@ namespace BelriMex.DataMining.WCFClientService.DataObjects
 
         /// <summary>
         /// Equality is by ID only and requires the exact type, so a subclass instance is never
-        /// equal; GetHashCode is not overridden to match.
+        /// equal; GetHashCode is overridden to match.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -170,6 +170,11 @@ namespace BelriMex.DataMining.WCFClientService.DataObjects
 
             DataMiningReport t = obj as DataMiningReport;
             return t.ID == this.ID;
+        }
+
+        public override int GetHashCode()
+        {
+            return this.ID.GetHashCode();
         }
     }
 
