@@ -507,9 +507,9 @@ namespace BelriMex.SmartCamHvr.Client.Data.DataManager
             Int32 lasterr = Marshal.GetLastWin32Error();
             Utility.TimeSettings.TokenPrivilegesAccess.DisablePrivilege("SeTimeZonePrivilege");
             Microsoft.Win32.RegistryKey timekey2 = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\TimeZoneInformation", true);
-            // Copies StandardName into TimeZoneKeyName, so the key name follows the standard name
-            // that has just been written rather than the zone id.
-            timekey2.SetValue("TimeZoneKeyName", timekey2.GetValue("StandardName"));
+            // Writes the zone id into TimeZoneKeyName, so the key name matches the registry subkey
+            // of the zone that has just been applied.
+            timekey2.SetValue("TimeZoneKeyName", subkeyName);
             XError = lasterr;
             return success;
         }
