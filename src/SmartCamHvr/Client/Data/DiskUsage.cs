@@ -394,13 +394,12 @@ namespace BelriMex.SmartCamHvr.Client.Data {
                         // stay at DateTime.MinValue.
                         if (SmartDll_EstimateTEC(out iEarliest, out iLatest, out iIDWithFailure, ii) == 0) {
                             // Converts Unix seconds to DateTime ticks. Seconds are multiplied by
-                            // 10^7 ticks per second, and 116444736000000000 is added as the tick
-                            // count from 1601 to 1970. For example, 0 gives 1 Jan 1970. The result
-                            // is offset from 1601 while DateTime counts from year 1, and it has an
-                            // Unspecified kind.
-                            long ticks = (iEarliest * 10000000) + 116444736000000000;
+                            // 10^7 ticks per second, and 621355968000000000 is added as the tick
+                            // count from year 1 to 1970. For example, 0 gives 1 Jan 1970. The
+                            // result has an Unspecified kind.
+                            long ticks = (iEarliest * 10000000) + 621355968000000000;
                             this.m_FailureDate_E = new DateTime(ticks);
-                            ticks = (iLatest * 10000000) + 116444736000000000;
+                            ticks = (iLatest * 10000000) + 621355968000000000;
                             this.m_FailureDate_L = new DateTime(ticks);
                         }
                     }
