@@ -45,7 +45,7 @@ namespace BelriMex.SmartCamHvr.Client.Data {
 
                 if (applies) {
                     //See if the time matches as well
-                    int bitIndex = (int)Math.Ceiling((double)((checkDate.Hour * 60) + checkDate.Minute) / 15);
+                    int bitIndex = (int)Math.Floor((double)((checkDate.Hour * 60) + checkDate.Minute) / 15) + 1;
                     // A slot is active only when its character is "3".
                     if (this.Schedule.Substring(bitIndex - 1, 1) == "3") {
                         return true;
@@ -94,7 +94,7 @@ namespace BelriMex.SmartCamHvr.Client.Data {
         }
 
         public Event(string TriggerID, string StartRecord, string EndRecord, string EventTime)
-            : this(StartRecord, EndRecord, EventTime, EventTypes.Contact, null, null) {
+            : this(StartRecord, EndRecord, EventTime, EventTypes.Contact, null, new List<string>()) {
             this.m_TriggerID = TriggerID;
         }
 
