@@ -1141,6 +1141,8 @@ namespace BelriMex.SmartCamHvr.Client.Data
                     camInGrp = grp.NextCameraAfterPosition(camInGrp.PositionInGroup);
                 }
 
+                newCamGroups.CameraGroupList.Add(newCamGrp_toAdd);
+
                 // now get the next group and look for cameras
                 grp = _camGroups.GetNextGroupAfterPosition(grp.OrderOfCameraGroup);
             }
