@@ -124,12 +124,11 @@ namespace BelriMex.SmartCamHvr.Client.Data
          // duplicates.
          MotionBlockEventConfiguration mbeExists = this.GetMotionBlockEventConfig(mbConfig.EventName);
 
-         if (mbeExists != null)
+         if (mbeExists != null && !(mbConfig.GuidIsOK() && mbeExists == this.GetMotionBlockEventConfig(new Guid(mbConfig.EventTriggerMotionGuid))))
          {
             throw new Exception("Duplicate event name: " + mbConfig.EventName);
          }
-         // The name check runs first, so an item with the same GUID but the same name still throws
-         // a duplicate-name exception instead of being replaced.
+         // An item with the same GUID and the same name is not a duplicate; it is replaced below.
          if (mbConfig.GuidIsOK())
          {  // check that there is a valid guid value
             Guid eGuid = new Guid(mbConfig.EventTriggerMotionGuid);
