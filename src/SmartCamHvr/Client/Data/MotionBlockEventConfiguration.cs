@@ -324,8 +324,9 @@ namespace BelriMex.SmartCamHvr.Client.Data
          this.EventName = copyMe.EventName;
          this.EventTriggerMotionGuid = copyMe.EventTriggerMotionGuid;
          // Goes through the copying setter, so the blocks are deep-copied. RealarmTimerStartTime
-         // and Enabled are not copied.
+         // is not copied.
          this.EventMotionBlocks = copyMe.EventMotionBlocks;
+         this.Enabled = copyMe.Enabled;
          this.RealarmSeconds = copyMe.RealarmSeconds;
          this.MinMotionBlocks = copyMe.MinMotionBlocks;
          this.MaxMotionBlocks = copyMe.MaxMotionBlocks;
