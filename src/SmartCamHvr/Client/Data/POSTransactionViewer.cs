@@ -99,7 +99,7 @@ namespace BelriMex.SmartCamHvr.Client.Data
             get
             {
                 // Uses GetDisplayString, so a description that already starts with the code is
-                // shown once. That helper throws when SalesTypeDescription is null.
+                // shown once. A null SalesTypeDescription shows the code alone.
                 return GetDisplayString(SalesTypeCode, SalesTypeDescription);
             }
         }
@@ -126,7 +126,7 @@ namespace BelriMex.SmartCamHvr.Client.Data
         {
             get
             {
-                // GetDisplayString throws when TransactionTypeDescription is null.
+                // GetDisplayString shows the code alone when TransactionTypeDescription is null.
                 return GetDisplayString(TransactionTypeCode, TransactionTypeDescription);
             }
         }
@@ -142,7 +142,7 @@ namespace BelriMex.SmartCamHvr.Client.Data
             get 
             {
                 // Reads TransactionTaxCode and TransactionTaxDescription, which are declared
-                // further down. GetDisplayString throws when the description is null.
+                // further down. GetDisplayString shows the code alone when the description is null.
                 return GetDisplayString(TransactionTaxCode, TransactionTaxDescription);
             }
         }
@@ -250,8 +250,11 @@ namespace BelriMex.SmartCamHvr.Client.Data
                 }
 
                 // Shows the first letter of the last name, then the full first name: Last "Smith",
-                // First "Ann" gives "S, Ann". An empty last name with a non-empty first name makes
-                // Substring throw, and so does a null last name.
+                // First "Ann" gives "S, Ann". A null or empty last name shows the first name alone.
+                if (String.IsNullOrEmpty(CashierLastName))
+                {
+                    return CashierFirstName;
+                }
                 return String.Format("{0}, {1}", CashierLastName.Substring(0,1), CashierFirstName);
             }
         }
@@ -474,9 +477,9 @@ namespace BelriMex.SmartCamHvr.Client.Data
         private String GetDisplayString(string code, string description)
         {
             // Avoids repeating the code when the description already carries it. A null code makes
-            // StartsWith throw, and a null description throws before the comparison. An empty code
+            // StartsWith throw, and a null description is formatted after the code. An empty code
             // always matches, so only the description is returned.
-            if (description == code || description.StartsWith(code))
+            if (description == code || (description != null && description.StartsWith(code)))
             {
                 return description;
             }
