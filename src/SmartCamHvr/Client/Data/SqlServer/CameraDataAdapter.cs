@@ -272,9 +272,9 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
             CameraPTZPresetsTableAdapter cameraPtzTableAdapter = new CameraPTZPresetsTableAdapter();
             camera.CameraSettings.PTZPresets = cameraPtzTableAdapter.SelectAll(
                 (Int16)reader.GetInt32(0));
-            // Reading continues from the current position of iO. The SELECT list places ModelID
-            // directly after WeekendSchedule, so this lines up only when the schedule block has
-            // just advanced past both schedule columns.
+            // ModelID is found by name, and the columns after it are read by position in the
+            // order of the SELECT list.
+            iO = reader.GetOrdinal("ModelID");
             camera.ModelID = reader.GetInt32(iO++);
             camera.StreamType = reader.GetInt32(iO++);
             camera.ModelDesc = reader.GetString(iO++);
@@ -293,50 +293,59 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
             // Second stream settings are always created, so callers never see null here. Columns
             // that are null keep the defaults of CameraSecondStreamSettings.
             camera.SecondStreamSettings = new CameraSecondStreamSettings();
-            // iO moves forward only when a value is read. A null column leaves the position in
-            // place, and the next check looks at that same column again.
+            // iO moves forward past every column, whether it holds a value or is null.
             if (!reader.IsDBNull(iO))
             {
-                camera.SecondStreamSettings.Enabled = reader.GetBoolean(iO++);
+                camera.SecondStreamSettings.Enabled = reader.GetBoolean(iO);
             }
+            iO++;
             
             if (!reader.IsDBNull(iO))
             {
-                camera.SecondStreamSettings.FrameRate = reader.GetString(iO++);
+                camera.SecondStreamSettings.FrameRate = reader.GetString(iO);
             }
+            iO++;
             if (!reader.IsDBNull(iO))
             {
-                camera.SecondStreamSettings.Quality = reader.GetInt16(iO++);
+                camera.SecondStreamSettings.Quality = reader.GetInt16(iO);
             }
+            iO++;
 
             if (!reader.IsDBNull(iO))
             {
-                camera.SecondStreamSettings.FrameSize = reader.GetString(iO++);
+                camera.SecondStreamSettings.FrameSize = reader.GetString(iO);
             }
+            iO++;
             if (!reader.IsDBNull(iO))
             {
-                camera.SecondStreamSettings.KeyFrameFrequency = reader.GetInt16(iO++);
+                camera.SecondStreamSettings.KeyFrameFrequency = reader.GetInt16(iO);
             }
+            iO++;
             if (!reader.IsDBNull(iO))
             {
-                camera.SecondStreamSettings.StreamType = reader.GetInt32(iO++);
+                camera.SecondStreamSettings.StreamType = reader.GetInt32(iO);
             }
+            iO++;
             if (!reader.IsDBNull(iO))
             {
-                camera.SecondStreamSettings.CameraID = reader.GetInt32(iO++);
+                camera.SecondStreamSettings.CameraID = reader.GetInt32(iO);
             }
+            iO++;
             if (!reader.IsDBNull(iO))
             {
-                camera.CameraModel = reader.GetString(iO++);
+                camera.CameraModel = reader.GetString(iO);
             }
+            iO++;
             if (!reader.IsDBNull(iO))
             {
-                camera.Firmware = reader.GetString(iO++);
+                camera.Firmware = reader.GetString(iO);
             }
+            iO++;
             if (!reader.IsDBNull(iO))
             {
-                camera.MACAddress = reader.GetString(iO++);
+                camera.MACAddress = reader.GetString(iO);
             }
+            iO++;
             if (!reader.IsDBNull(iO))
             {
                 camera.SerialNumber = reader.GetString(iO++);
