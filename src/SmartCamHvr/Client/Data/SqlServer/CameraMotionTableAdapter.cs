@@ -307,7 +307,7 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
 , GlobalThreshold 
 FROM [dbo].[CameraMotion]";
 
-            using (SqlCommand command = new SqlCommand(commandText, m_connection))
+            using (SqlCommand command = new SqlCommand(commandText, m_connection, m_transaction))
             {
                 return this.ExecuteReader(command);
             }
@@ -327,10 +327,15 @@ FROM [dbo].[CameraMotion]";
             }
             if (cameraIds.Count == 1)
             {
+                CameraMotion single = this.Select(cameraIds[0]);
+                if (single == null)
+                {
+                    return new List<CameraMotion>();
+                }
                 return new List<CameraMotion>(
                     new CameraMotion[]
                     {
-                        this.Select(cameraIds[0])
+                        single
                     }
                     );
             }
@@ -341,6 +346,7 @@ FROM [dbo].[CameraMotion]";
             // IDs match a row only once, so the result can be shorter than the input.
             using (SqlCommand command = this.m_connection.CreateCommand())
             {
+                command.Transaction = m_transaction;
                 StringBuilder cameras = new StringBuilder();
                 for (int i = 0; i < cameraIds.Count; i++)
                 {
@@ -408,7 +414,7 @@ WHERE CameraID IN({0})"
 FROM [dbo].[CameraMotion] 
 WHERE CameraID = @CameraID";
 
-            using (SqlCommand command = new SqlCommand(commandText, m_connection))
+            using (SqlCommand command = new SqlCommand(commandText, m_connection, m_transaction))
             {
                 SqlParameter param0 = CameraMotionParameter.CameraID();
                 command.Parameters.Add(param0);
