@@ -159,12 +159,12 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
         public List<FPHByCamera> SelectFPHByCamera(DateTime dtStart, DateTime dtEnd, int nCameraID)
         {
 
-            TimeSpan tsDiff = dtEnd.Subtract(dtStart);
-            // The hour buckets come from TimeSpan.Hours, the hour component only, not TotalHours.
-            // A range of 1 day 3 hours gives Hours = 3, so four buckets. Ranges over 24 hours
-            // therefore get fewer buckets than hours spanned.
-            List<FPHByCamera> returnlist = new List<FPHByCamera>(tsDiff.Hours + 1);
-            for (int i = 0; i <= tsDiff.Hours; i++)
+            TimeSpan tsDiff = dtEnd.Date.AddHours(dtEnd.Hour).Subtract(dtStart.Date.AddHours(dtStart.Hour));
+            // The hour buckets come from TimeSpan.TotalHours, the whole range in hours.
+            // A range of 1 day 3 hours gives 27 hours, so 28 buckets. Ranges over 24 hours
+            // therefore get one bucket per hour spanned.
+            List<FPHByCamera> returnlist = new List<FPHByCamera>((int)tsDiff.TotalHours + 1);
+            for (int i = 0; i <= (int)tsDiff.TotalHours; i++)
             {
                 returnlist.Add(new FPHByCamera(dtStart.AddHours(i), 0));
             }
@@ -187,12 +187,12 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
                             while (reader.Read())
                             {
                                 // The key is rebuilt from the mm/dd/yyyy date (style 101) plus the
-                                // hour, and must equal a DtHour bucket exactly. A bucket whose
-                                // start has minutes or seconds never matches.
+                                // hour, and is matched to the DtHour bucket with the same date
+                                // and hour, ignoring the bucket's minutes and seconds.
                                 DateTime dtTemp = DateTime.Parse(reader.GetString(2) + " " + new TimeSpan(reader.GetInt32(0), 0, 0));
                                 int n = returnlist.FindIndex(delegate(FPHByCamera s)
                                 {
-                                    if (s.DtHour == dtTemp)
+                                    if (s.DtHour.Date == dtTemp.Date && s.DtHour.Hour == dtTemp.Hour)
                                     {
                                         return true;
                                     }
@@ -200,8 +200,9 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
                                         return false;
                                 });
                                 // FindIndex returns -1 when no bucket matches the database hour,
-                                // and indexing with -1 throws ArgumentOutOfRangeException.
-                                returnlist[n].FrameCount = reader.GetInt32(1);
+                                // and such rows are skipped.
+                                if (n >= 0)
+                                    returnlist[n].FrameCount = reader.GetInt32(1);
                             }
                             return returnlist;
                         }
@@ -266,11 +267,11 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
         public List<FPHByCamera> SelectFileSizeByCamera(DateTime dtStart, DateTime dtEnd, int nCameraID)
         {
 
-            TimeSpan tsDiff = dtEnd.Subtract(dtStart);
-            // As with the frame counts, the bucket count uses TimeSpan.Hours, so only the hour
-            // component of the range counts.
-            List<FPHByCamera> returnlist = new List<FPHByCamera>(tsDiff.Hours + 1);
-            for (int i = 0; i <= tsDiff.Hours; i++)
+            TimeSpan tsDiff = dtEnd.Date.AddHours(dtEnd.Hour).Subtract(dtStart.Date.AddHours(dtStart.Hour));
+            // As with the frame counts, the bucket count uses TimeSpan.TotalHours, so the whole
+            // range counts.
+            List<FPHByCamera> returnlist = new List<FPHByCamera>((int)tsDiff.TotalHours + 1);
+            for (int i = 0; i <= (int)tsDiff.TotalHours; i++)
             {
                 returnlist.Add(new FPHByCamera(dtStart.AddHours(i), 0));
             }
@@ -291,20 +292,21 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
                         {
                             while (reader.Read())
                             {
-                                // The parsed date and hour must exactly equal a bucket's DtHour.
-                                // Otherwise FindIndex returns -1 and the indexer below throws.
+                                // The parsed date and hour must match a bucket's DtHour date and hour.
+                                // Otherwise FindIndex returns -1 and the row is skipped.
                                 DateTime dtTemp = DateTime.Parse(reader.GetString(2) + " " + new TimeSpan(reader.GetInt32(0), 0, 0));
                                 int n = returnlist.FindIndex(
                                     delegate(FPHByCamera s)
                                     {
-                                        if (s.DtHour == dtTemp)
+                                        if (s.DtHour.Date == dtTemp.Date && s.DtHour.Hour == dtTemp.Hour)
                                             return true;
                                         else
                                             return false;
                                     });
                                 // Stored in FrameCount as a size, in the same unit as
                                 // SelectFileSize (videolength / 1024, truncated).
-                                returnlist[n].FrameCount = (int)(reader.GetDecimal(1) / 1024);
+                                if (n >= 0)
+                                    returnlist[n].FrameCount = (int)(reader.GetDecimal(1) / 1024);
                             }
                             return returnlist;
 
