@@ -153,7 +153,7 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer {
 
                     //Point of Sale Event Triggers
                     try {
-                        string sql = "spEventTriggerGetAll";
+                        string sql = "spEventTriggerPOSGetAll";
                         SqlCommand cmd = new SqlCommand(sql, conn);
                         cmd.CommandType = CommandType.StoredProcedure;
                         DataTable sqlResults = new DataTable();
