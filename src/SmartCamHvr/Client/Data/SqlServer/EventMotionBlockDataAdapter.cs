@@ -64,15 +64,15 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
                             string minString = row["MinMotionBlocks"].ToString();
                             string maxString = row["MaxMotionBlocks"].ToString();
                             // When either column fails to parse, TryParse has already set the out
-                            // value to 0, and lines 66-67 then overwrite the defaults set above. A
-                            // null or non-numeric MaxMotionBlocks therefore ends up as 0, not 100.
+                            // value to 0, and the assignments below then overwrite the defaults set
+                            // above. A failed MaxMotionBlocks parse is reset to 100 first.
                             if (!int.TryParse(minString, out minVal))
                             {
                                 mbec.MinMotionBlocks = 0;
                             }
                             if (!int.TryParse(maxString, out maxVal))
                             {
-                                mbec.MaxMotionBlocks = 100;
+                                maxVal = 100;
                             }
                             mbec.MinMotionBlocks = minVal;
                             mbec.MaxMotionBlocks = maxVal;
@@ -261,16 +261,16 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
 
                                     string minString = row["MinMotionBlocks"].ToString();
                                     string maxString = row["MaxMotionBlocks"].ToString();
-                                    // The same applies here: a failed parse leaves minVal or
-                                    // maxVal at 0, and the assignments at lines 245-246 replace
-                                    // the 0/100 defaults with that value.
+                                    // The same applies here: a failed parse leaves minVal at 0,
+                                    // and a failed maxVal parse is reset to 100 before the
+                                    // assignments below replace the 0/100 defaults.
                                     if (!int.TryParse(minString, out minVal))
                                     {
                                         mbec.MinMotionBlocks = 0;
                                     }
                                     if (!int.TryParse(maxString, out maxVal))
                                     {
-                                        mbec.MaxMotionBlocks = 100;
+                                        maxVal = 100;
                                     }
                                     mbec.MinMotionBlocks = minVal;
                                     mbec.MaxMotionBlocks = maxVal;
