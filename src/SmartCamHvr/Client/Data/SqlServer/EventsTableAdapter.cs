@@ -306,7 +306,7 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
                 command.CommandText = string.Format("SELECT c.StartRecord, c.EndRecord, c.EventTime, c.EventTypeID, c.EventDescription, m.CameraID, AnalyticsZone.ZoneName \n" +
                          "FROM Events AS c WITH (Nolock) \n" +
                          "INNER JOIN EventCameras AS m WITH (Nolock) ON c.EventID = m.EventID \n" +
-                         "LEFT OUTER JOIN AnalyticsZone ON c.AnalyticsEventTypeId = AnalyticsZone.AnalyticsZoneId \n" +
+                         "LEFT OUTER JOIN AnalyticsZone ON c.AnalyticsZoneID = AnalyticsZone.AnalyticsZoneId \n" +
                          "WHERE EventTime IN({0})", whereEventTime.ToString());
              whereEventTime = null;
 
@@ -509,7 +509,7 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
             string sQry = "SELECT c.StartRecord, c.EndRecord, c.EventTime, c.EventTypeID, c.EventDescription, m.CameraID, AnalyticsZone.ZoneName \n" +
                          "FROM Events AS c WITH (Nolock) \n" +
                          "INNER JOIN EventCameras AS m WITH (Nolock) ON c.EventID = m.EventID \n" +
-                         "LEFT OUTER JOIN AnalyticsZone ON c.AnalyticsEventTypeId = AnalyticsZone.AnalyticsZoneId \n" +
+                         "LEFT OUTER JOIN AnalyticsZone ON c.AnalyticsZoneID = AnalyticsZone.AnalyticsZoneId \n" +
                          "WHERE c.EventTime = @EventTime";
             using (SqlCommand command = new SqlCommand(sQry, m_connection))
             {
@@ -724,9 +724,8 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
 
 
 
-            // A null type id falls back to SelectEventDescriptions. That method returns event
-            // descriptions, not zone names.
-            if (EventTypeID == null) { return SelectEventDescriptions(); }
+            // A null type id means no filter, and all referenced zone names are returned.
+            if (EventTypeID == null) { return SelectAnalyticsEventDescriptions(); }
 
             string sQry = "SELECT DISTINCT dbo.AnalyticsZone.ZoneName FROM dbo.Events INNER JOIN dbo.AnalyticsZone ON dbo.Events.AnalyticsZoneID = dbo.AnalyticsZone.AnalyticsZoneId WHERE EventTypeID = @EventTypeID";
             List<string> list = new List<string>();
