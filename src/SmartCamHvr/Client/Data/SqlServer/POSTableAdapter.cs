@@ -1306,8 +1306,9 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
                     }
 
                     // This strips the trailing ", " left by the loop above and closes the IN list.
-                    // For example, "in (5, 9, " becomes "in (5, 9)".
-                    commandText = commandText.Remove(commandText.Length - 2) + ")";
+                    // For example, "in (5, 9, " becomes "in (5, 9)". An empty list becomes "in (NULL)",
+                    // which matches no rows.
+                    commandText = (matchedTransactions.Count > 0 ? commandText.Remove(commandText.Length - 2) : commandText + "NULL") + ")";
                 }
                 else
                 {
@@ -1563,7 +1564,7 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
                         commandText = commandText + tranID + ", ";
                     }
 
-                    commandText = commandText.Remove(commandText.Length - 2) + ")";
+                    commandText = (matchedTransactions.Count > 0 ? commandText.Remove(commandText.Length - 2) : commandText + "NULL") + ")";
                 }
                 else
                 {
