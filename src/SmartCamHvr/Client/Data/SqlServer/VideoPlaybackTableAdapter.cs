@@ -36,8 +36,7 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
         {
             // The view is joined through camera, detail, model and vendor tables with LEFT OUTER
             // JOINs, so a clip still appears when it has no camera metadata. The reader below
-            // calls GetInt32 and GetString on some joined columns without a null check, so a
-            // missing row there throws instead.
+            // reads null joined columns as zero or empty values.
             string strSQL = "SELECT fd.FileID,fd.FileName,fd.StartDate,fd.FrameCount,fd.CameraID,fd.ArchiveDeleteDate,fd.VideoLength, c.CameraType, c.FrameSize, c.Name, cd.StreamType, cmh.VendorDesc FROM vVideoFileData fd LEFT OUTER JOIN Cameras c With(NoLock) on fd.cameraid=c.cameraid LEFT OUTER JOIN CameraDetail cd With(NoLock) on fd.cameraid=cd.cameraid LEFT OUTER JOIN CameraModelsDtl cmd With(NoLock) on cd.modelid=cmd.modelid LEFT OUTER JOIN CameraModelsHdr cmh With(NoLock) on cmd.VendorID=cmh.VendorID WHERE StartDate BETWEEN @FromDate AND @ToDate";
             if (ArchivedOnly)
             {
@@ -101,15 +100,15 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
                                 record.CameraID = reader.GetInt32(4);
                                 // Column ordinals follow the SELECT list above. Reordering or
                                 // inserting columns there shifts every index used here.
-                                record.CameraSampleType = (eSampleType)reader.GetInt32(10);
+                                record.CameraSampleType = reader.IsDBNull(10) ? (eSampleType)0 : (eSampleType)reader.GetInt32(10);
                                 record.CameraName = reader.IsDBNull(9) ? string.Empty : reader.GetString(9);
-                                record.CameraResolution = reader.GetString(8);
+                                record.CameraResolution = reader.IsDBNull(8) ? string.Empty : reader.GetString(8);
                                 // A null ArchiveDeleteDate is reported as 1900-01-01. Callers
                                 // compare that date, so it behaves as already expired.
                                 record.ArchiveDeleteDate = reader.IsDBNull(5) ? DateTime.Parse("01/01/1900") : reader.GetDateTime(5);
                                 record.VideoLength = reader.GetDecimal(6);
                                 record.CameraVendorDesc = reader.IsDBNull(11) ? string.Empty : reader.GetString(11);
-                                int cameraType = reader.GetInt32(7);
+                                int cameraType = reader.IsDBNull(7) ? 0 : reader.GetInt32(7);
 
                                 // determine if this is a GE camera
                                 if (record.CameraVendorDesc.ToLower() == "sentry360" || cameraType == 99)
@@ -323,12 +322,12 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
                                 record.StartAt = reader.GetDateTime(2);
                                 record.Frames = reader.IsDBNull(3) ? 0 : reader.GetInt16(3);
                                 record.CameraID = reader.GetInt32(4);
-                                record.CameraSampleType = (eSampleType)reader.GetInt32(9);
+                                record.CameraSampleType = reader.IsDBNull(9) ? (eSampleType)0 : (eSampleType)reader.GetInt32(9);
                                 record.CameraName = reader.IsDBNull(8) ? string.Empty : reader.GetString(8);
-                                record.CameraResolution = Utilities.Utilities.GetCameraResolution(reader.GetString(7));
+                                record.CameraResolution = Utilities.Utilities.GetCameraResolution(reader.IsDBNull(7) ? string.Empty : reader.GetString(7));
                                 record.Length = (double)reader.GetDecimal(5);
 
-                                int cameraType = reader.GetInt32(6);
+                                int cameraType = reader.IsDBNull(6) ? 0 : reader.GetInt32(6);
 
                                 collection.Add(record);
                             }
@@ -398,10 +397,10 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
                 SqlTransaction sqlTran = m_connection.BeginTransaction();
                 cmd.Transaction = sqlTran;
                 cmd.CommandText = "Insert Into BookmarkHdr (StartDate,EndDate,Description,Grouping,ArchiveSearch,ViewLayout)Values(@StartDate,@EndDate,@Description,@Grouping,@ArchiveSearch,@ViewLayout);Select @@Identity";
-                // The date and time are formatted as a US-style string and parsed again by SQL
-                // Server. This relies on the server's date format accepting month/day order.
-                cmd.Parameters.Add(getSqlParameter("@StartDate", SqlDbType.DateTime, 8, StartDate.ToString("MM/dd/yyyy") + " " + StartTime.ToString("hh:mm:ss tt")));
-                cmd.Parameters.Add(getSqlParameter("@EndDate", SqlDbType.DateTime, 8, EndDate.ToString("MM/dd/yyyy") + " " + EndTime.ToString("hh:mm:ss tt")));
+                // The date part and the time of day are combined into a DateTime value and passed
+                // to SQL Server as a typed parameter.
+                cmd.Parameters.Add(getSqlParameter("@StartDate", SqlDbType.DateTime, 8, StartDate.Date + StartTime.TimeOfDay));
+                cmd.Parameters.Add(getSqlParameter("@EndDate", SqlDbType.DateTime, 8, EndDate.Date + EndTime.TimeOfDay));
                 cmd.Parameters.Add(getSqlParameter("@Description", SqlDbType.VarChar, 30, Description));
                 cmd.Parameters.Add(getSqlParameter("@Grouping", SqlDbType.SmallInt, 2, Grouping));
                 cmd.Parameters.Add(getSqlParameter("@ArchiveSearch", SqlDbType.Bit, 1, bArchive == true ? 1 : 0));
