@@ -94,6 +94,7 @@ namespace BelriMex.SmartCamHvr.RemoteClient.ClientManager.Remoting
     [System.ServiceModel.OperationContract]
     List<BelriMex.SmartCamHvr.Client.Data.POSParserType> GetAllPOSParserTypes();
 
+    [System.ServiceModel.OperationContract]
     List<BelriMex.SmartCamHvr.Client.Data.POSDBBackupLog> GetPOSDBBackupLog();
 
   }
