@@ -919,7 +919,7 @@ namespace SmartCamHvr.Remoting.WcfService
         }
         System.Data.DataTable ICameraManager.getPeopleCountingDataSummary(DateTime startTime, DateTime endTime, int intervalMinutes, string zoneType)
         {
-          return LocalCM.getPeopleCountingData(startTime, endTime, intervalMinutes, zoneType);
+          return LocalCM.getPeopleCountingDataSummary(startTime, endTime, intervalMinutes, zoneType);
         }
         System.Data.DataTable ICameraManager.getPeopleCountingDataSummary(DateTime startTime, DateTime endTime, int intervalMinutes)
         {
