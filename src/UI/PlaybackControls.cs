@@ -230,7 +230,7 @@ namespace BelriMex.UI
             }
             set
             {
-                if (this.ShowPlaybackSpeedSlider)
+                if (this.ShowPlaybackSpeedSlider && this.m_TrackBarSpeed != null)
                 {
                     // This is the inverse of the getter: "16x" becomes log2(16) = 4. A value that
                     // is not a power of two is truncated, so "6x" gives 2, which reads back as
