@@ -2130,28 +2130,42 @@ namespace BelriMex.UI
                         int framesToExport = end_frame - realframe + 1;
                         IntPtr[] ptrArray = new IntPtr[framesToExport];
                         int[] intArray = new int[framesToExport];
+                        GCHandle[] handles = new GCHandle[framesToExport];
 
-                        // These addresses are taken from arrays that are not explicitly pinned.
-                        // They are valid only if the arrays do not move before the native call.
-                        ptrArray[0] = Marshal.UnsafeAddrOfPinnedArrayElement(pFrame, 0);
-                        intArray[0] = frameSize;
-
-                        for (int frameNum = 1; frameNum < framesToExport; frameNum++)
+                        // These addresses are taken from arrays that stay pinned until the
+                        // native call returns.
+                        try
                         {
-                            realframe++;
-                            frameSize = (int)m_videoWindow[videoframe].m_video.m_MpegFrames[realframe].nVideoFrameSize;
-                            frameOffset = (int)m_videoWindow[videoframe].m_video.m_MpegFrames[realframe].nVideoFrameOffset;
+                            handles[0] = GCHandle.Alloc(pFrame, GCHandleType.Pinned);
+                            ptrArray[0] = Marshal.UnsafeAddrOfPinnedArrayElement(pFrame, 0);
+                            intArray[0] = frameSize;
 
-                            pFrame = new byte[frameSize];
+                            for (int frameNum = 1; frameNum < framesToExport; frameNum++)
+                            {
+                                realframe++;
+                                frameSize = (int)m_videoWindow[videoframe].m_video.m_MpegFrames[realframe].nVideoFrameSize;
+                                frameOffset = (int)m_videoWindow[videoframe].m_video.m_MpegFrames[realframe].nVideoFrameOffset;
 
-                            m_videoWindow[videoframe].m_video.reader.SetPosition((uint)frameOffset);
-                            m_videoWindow[videoframe].m_video.reader.Read(pFrame, 0, frameSize);
+                                pFrame = new byte[frameSize];
 
-                            ptrArray[frameNum] = Marshal.UnsafeAddrOfPinnedArrayElement(pFrame, 0);
-                            intArray[frameNum] = frameSize;
+                                m_videoWindow[videoframe].m_video.reader.SetPosition((uint)frameOffset);
+                                m_videoWindow[videoframe].m_video.reader.Read(pFrame, 0, frameSize);
+
+                                handles[frameNum] = GCHandle.Alloc(pFrame, GCHandleType.Pinned);
+                                ptrArray[frameNum] = Marshal.UnsafeAddrOfPinnedArrayElement(pFrame, 0);
+                                intArray[frameNum] = frameSize;
+                            }
+
+                            retCode = Utilities.Utilities.MP4WrapperLib_SaveJpegEx(m_videoWindow[videoframe].m_clientID, FileName, ptrArray, intArray, framesToExport);
                         }
-
-                        retCode = Utilities.Utilities.MP4WrapperLib_SaveJpegEx(m_videoWindow[videoframe].m_clientID, FileName, ptrArray, intArray, framesToExport);
+                        finally
+                        {
+                            foreach (GCHandle handle in handles)
+                            {
+                                if (handle.IsAllocated)
+                                    handle.Free();
+                            }
+                        }
                     }
                     else
                     {
@@ -2270,26 +2284,40 @@ namespace BelriMex.UI
                                     int framesToExport = frame - realframe + 1;
                                     IntPtr[] ptrArray = new IntPtr[framesToExport];
                                     int[] intArray = new int[framesToExport];
+                                    GCHandle[] handles = new GCHandle[framesToExport];
 
-                                    ptrArray[0] = Marshal.UnsafeAddrOfPinnedArrayElement(pFrame, 0);
-                                    intArray[0] = frameSize;
-
-                                    for (int frameNum = 1; frameNum < framesToExport; frameNum++)
+                                    try
                                     {
-                                        realframe++;
-                                        frameSize = (int)file.m_MpegFrames[realframe].nVideoFrameSize;
-                                        frameOffset = (int)file.m_MpegFrames[realframe].nVideoFrameOffset;
+                                        handles[0] = GCHandle.Alloc(pFrame, GCHandleType.Pinned);
+                                        ptrArray[0] = Marshal.UnsafeAddrOfPinnedArrayElement(pFrame, 0);
+                                        intArray[0] = frameSize;
 
-                                        pFrame = new byte[frameSize];
+                                        for (int frameNum = 1; frameNum < framesToExport; frameNum++)
+                                        {
+                                            realframe++;
+                                            frameSize = (int)file.m_MpegFrames[realframe].nVideoFrameSize;
+                                            frameOffset = (int)file.m_MpegFrames[realframe].nVideoFrameOffset;
 
-                                        file.reader.SetPosition((uint)frameOffset);
-                                        file.reader.Read(pFrame, 0, frameSize);
+                                            pFrame = new byte[frameSize];
 
-                                        ptrArray[frameNum] = Marshal.UnsafeAddrOfPinnedArrayElement(pFrame, 0);
-                                        intArray[frameNum] = frameSize;
+                                            file.reader.SetPosition((uint)frameOffset);
+                                            file.reader.Read(pFrame, 0, frameSize);
+
+                                            handles[frameNum] = GCHandle.Alloc(pFrame, GCHandleType.Pinned);
+                                            ptrArray[frameNum] = Marshal.UnsafeAddrOfPinnedArrayElement(pFrame, 0);
+                                            intArray[frameNum] = frameSize;
+                                        }
+
+                                        newRetCode = Utilities.Utilities.MP4WrapperLib_SaveJpegExTimeStamp(m_videoWindow[videoframe].m_clientID, FileNamen, ptrArray, intArray, framesToExport, false);
                                     }
-
-                                    newRetCode = Utilities.Utilities.MP4WrapperLib_SaveJpegExTimeStamp(m_videoWindow[videoframe].m_clientID, FileNamen, ptrArray, intArray, framesToExport, false);
+                                    finally
+                                    {
+                                        foreach (GCHandle handle in handles)
+                                        {
+                                            if (handle.IsAllocated)
+                                                handle.Free();
+                                        }
+                                    }
                                 }
                                 else
                                 {
@@ -2304,9 +2332,11 @@ namespace BelriMex.UI
                         }
                         if (newRetCode)
                         {
-                            System.Drawing.Image newTempJpeg = System.Drawing.Image.FromFile(FileNamen);
-                            Bitmap bitmap = new Bitmap(newTempJpeg);
-                            Images.Add(bitmap);
+                            using (System.Drawing.Image newTempJpeg = System.Drawing.Image.FromFile(FileNamen))
+                            {
+                                Bitmap bitmap = new Bitmap(newTempJpeg);
+                                Images.Add(bitmap);
+                            }
                         }
                         else
                         {
@@ -2796,7 +2826,8 @@ namespace BelriMex.UI
                             bool found = false;
                             for (int i = 0; !found && i < m_sortedFrames.Length; i++)
                             {
-                                if (m_sortedFrames[i].m_frameIndex == framedisplayed)
+                                if (m_sortedFrames[i].m_frameIndex == framedisplayed &&
+                                    m_sortedFrames[i].m_videoIndex == file_index)
                                 {
                                     found = true;
                                     frame = i;
