@@ -91,7 +91,7 @@ namespace BelriMex.UI
             add
             {
 
-                onScroll += new EventHandler(value);
+                onScroll += value;
             }
             remove { onScroll -= value; }
         }
