@@ -87,7 +87,7 @@ namespace BelriMex.Utilities
                 // Reading NativeObject forces a bind with the given credentials. Wrong credentials
                 // throw there and end up in the catch below, which returns false.
                 var nativeObject = entry.NativeObject;
-                var search = new DirectorySearcher(username);
+                var search = new DirectorySearcher(entry);
                 // The user name is escaped so characters such as '*' or '(' cannot change the
                 // meaning of the filter.
                 search.Filter = "(samaccountname=" + EscapeLdapFilterValue(Username) + ")";
