@@ -155,7 +155,7 @@ namespace BelriMex.Utilities
         /// <summary>
         /// The count is capped at 10 and the size is held between 1 and 10 MB. When the log reaches
         /// the limit, ".N" is deleted, ".1".."N-1" shift up one number from the highest down, and
-        /// the log becomes ".1". The final rename is not guarded, so it can throw to the caller.
+        /// the log becomes ".1". A failed final rename is swallowed.
         /// </summary>
         private static void backupLogFiles(int numberOfBackupCopies, int maxFileSizeInMB)
         {
@@ -210,7 +210,13 @@ namespace BelriMex.Utilities
                     }
 
                     // rename the current file to backup file
-                    fi.MoveTo(m_fullpath_filename + ".1");
+                    try
+                    {
+                        fi.MoveTo(m_fullpath_filename + ".1");
+                    }
+                    catch
+                    {
+                    }
                 }
             }
         }
