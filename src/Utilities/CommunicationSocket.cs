@@ -151,7 +151,16 @@ namespace BelriMex.Utilities
 
                 // get and process the response
                 Array.Clear(request, 0, BUFFER_SIZE);
-                stream.Read(request, 0, BUFFER_SIZE);
+                int received = 0;
+                while (received < BUFFER_SIZE)
+                {
+                    int part = stream.Read(request, received, BUFFER_SIZE - received);
+                    if (part == 0)
+                    {
+                        throw new System.IO.IOException("The server closed the connection");
+                    }
+                    received += part;
+                }
                 // The response holds a 32-bit status at offset 0 and the 32-bit file length at
                 // offset 4.
                 rc = (BitConverter.ToInt32(request, 0) == REPLAY_OPEN_SUCCESS);
@@ -215,10 +224,16 @@ namespace BelriMex.Utilities
                         asyncResult = stream.BeginRead(asyncBuffer, totalRead, asyncBuffer.Length - totalRead, null, null);
                         if (asyncResult.AsyncWaitHandle.WaitOne(NETWORK_TIMEOUT, false))
                         {
-                            totalRead += stream.EndRead(asyncResult);
+                            int headerPart = stream.EndRead(asyncResult);
+                            if (headerPart == 0)
+                            {
+                                throw new System.IO.IOException("The server closed the connection");
+                            }
+                            totalRead += headerPart;
                         }
                         else
                         {
+                            stream.Close();
                             var partRead = stream.EndRead(asyncResult);
                             totalRead += partRead;
                             throw new TimeoutException("The server stopped responding");
@@ -254,7 +269,12 @@ namespace BelriMex.Utilities
                         asyncResult = stream.BeginRead(buffer, totalNumBytesRead, numBytesRead - totalNumBytesRead, null, null);
                         if (asyncResult.AsyncWaitHandle.WaitOne(NETWORK_TIMEOUT, false))
                         {
-                            totalNumBytesRead += stream.EndRead(asyncResult);
+                            int bodyPart = stream.EndRead(asyncResult);
+                            if (bodyPart == 0)
+                            {
+                                throw new System.IO.IOException("The server closed the connection");
+                            }
+                            totalNumBytesRead += bodyPart;
                         }
                         else
                         {
