@@ -113,9 +113,9 @@ namespace BelriMex.Utilities
         {
           // Checked before waiting so a stop request that arrives while a statement runs ends the
           // loop without blocking again. It exits when the queue is empty or the last statement
-          // succeeded. Queued work is still drained on the post-wait check.
+          // failed. Queued work is still drained on the post-wait check.
           if (m_queueSQLAsync.Count == 0 ||  // queue is empty
-              bConnected)                    // or we are connected to the DB
+              !bConnected)                   // or there is no DB connection
           {
             // we are done here
             break;
