@@ -513,9 +513,8 @@ namespace BelriMex.Utilities
         private object ReadFromStream(byte[] pData, int offset, int size)
         {
             int numBytes = 0;
-            // The offset argument serves both as an index into pData and as a forward move of the
-            // file offset, so m_offset ends up at old + offset + bytes read.
-            m_offset += (uint)offset;
+            // The offset argument is only an index into pData, so m_offset ends up at old + bytes
+            // read.
             
             // The pages must be in the cache file before it is read, so the fetch happens first,
             // outside the sync gate that GetPage takes itself.
@@ -610,11 +609,11 @@ namespace BelriMex.Utilities
             try
             {
                 m_syncEvents.SyncThreadEvent.WaitOne();
+                long start = m_fileStream.BaseStream.Position;
                 ret = m_fileStream.ReadString();
-                // BinaryReader.ReadString reads a length prefix and then encoded bytes, so Length
-                // + 1 equals the bytes consumed only when the text is single-byte characters under
-                // 128 long.
-                m_offset += (uint)ret.Length + 1;
+                // BinaryReader.ReadString reads a length prefix and then encoded bytes, so the
+                // bytes consumed are taken from the stream position.
+                m_offset += (uint)(m_fileStream.BaseStream.Position - start);
             }
             finally
             {
