@@ -74,10 +74,10 @@ namespace BelriMex.Utilities
 					ManagementBaseObject newIP = adapter.GetMethodParameters("EnableStatic");
 					newIP["IPAddress"] = new string[] { ip_address };
 					newIP["SubnetMask"] = new string[] { subnet_mask };
-					// Returns true whenever the call does not throw; the WMI return code is not
-					// checked.
-					adapter.InvokeMethod("EnableStatic", newIP, null);
-					ret = true;
+					// WMI returns 0 on success, or 1 when a reboot is required; any other code gives false.
+					ManagementBaseObject outIP = adapter.InvokeMethod("EnableStatic", newIP, null);
+					uint code = (uint)(outIP["ReturnValue"]);
+					ret = (code == 0 || code == 1);
 				}
 				catch (System.Exception)
 				{
@@ -111,8 +111,9 @@ namespace BelriMex.Utilities
 						// One gateway with cost metric 1.
 						newGateway["GatewayCostMetric"] = new int[] { metric };
 					}
-					adapter.InvokeMethod("SetGateways", newGateway, null);
-					ret = true;
+					ManagementBaseObject outGateway = adapter.InvokeMethod("SetGateways", newGateway, null);
+					uint code = (uint)(outGateway["ReturnValue"]);
+					ret = (code == 0 || code == 1);
 				}
 				catch (System.Exception)
 				{
