@@ -401,6 +401,12 @@ namespace BelriMex.Utilities
                                         cs = m_dictRecordingSchedule[cam.CameraID] = new CameraSchedule();
                                     }
 
+                                    if (rw.Length == 0)
+                                    {
+                                        cs.nAction = new CameraScheduleAction[24];
+                                        continue;
+                                    }
+
                                     for (int i = 0; i < 24; i++)
                                     {
                                         // Hour i is taken from character i*4 of the Schedule
