@@ -27,9 +27,8 @@ namespace BelriMex.Utilities
 
 		public SmartSearchFileReader(string strFileName,string remoteServerAddress)
 		{
-			// Every failure here (bad GUID, short header, open error) is swallowed, leaving
-			// TotalFiles and TotalFrames at 0, so callers cannot tell an invalid file from an
-			// empty one.
+			// Every failure here (bad GUID, short header, open error) closes the reader and is
+			// passed on to the caller.
 			try
 			{
 				//if no remote address, use local reader
@@ -77,6 +76,8 @@ namespace BelriMex.Utilities
 			}
 			catch (Exception)
 			{
+				Dispose(true);
+				throw;
 			}
 		}
 
