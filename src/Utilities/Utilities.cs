@@ -945,6 +945,14 @@ namespace BelriMex.Utilities
                         {
                             CLogFile.Log(ex);
                         }
+                        finally
+                        {
+                            if (rdr != null)
+                            {
+                                rdr.Close();
+                                rdr = null;
+                            }
+                        }
 
                         // The records for the date are still deleted below even when the folder
                         // deletion reports failure. Any directory left behind then has no database
@@ -1058,9 +1066,18 @@ namespace BelriMex.Utilities
 
             for (int i = 0; i < StoragePaths.Length; i++)
             {
-                // An unreadable storage root throws out of this method, because this call is
-                // outside the per-directory try.
-                string[] directories = Directory.GetDirectories(StoragePaths[i].Folder);
+                // An unreadable storage root is logged and skipped, and the remaining roots are
+                // still searched.
+                string[] directories;
+                try
+                {
+                    directories = Directory.GetDirectories(StoragePaths[i].Folder);
+                }
+                catch (Exception ex)
+                {
+                    CLogFile.Log(ex);
+                    continue;
+                }
                 for (int j = 0; j < directories.Length; j++)
                 {
                     try
@@ -1296,12 +1313,19 @@ namespace BelriMex.Utilities
         /// <returns>Result of the test</returns>
         public static bool VersionCheck(string CurrentVersion, string AtLeastVersion)
         {
-            int Version1 = ConvertVersionToInt(CurrentVersion);
-            int Version2 = ConvertVersionToInt(AtLeastVersion);
+            string[] Parts1 = CurrentVersion.Split('.', '-');
+            string[] Parts2 = AtLeastVersion.Split('.', '-');
 
-            // True when the current version is greater than or equal to the required one, after
-            // both are converted by ConvertVersionToInt.
-            return Version2 <= Version1;
+            // True when the current version is greater than or equal to the required one,
+            // compared part by part after each part is converted by ConvertVersionToInt.
+            for (int n = 0; n < Math.Max(Parts1.Length, Parts2.Length); n++)
+            {
+                int Version1 = n < Parts1.Length ? ConvertVersionToInt(Parts1[n]) : 0;
+                int Version2 = n < Parts2.Length ? ConvertVersionToInt(Parts2[n]) : 0;
+                if (Version1 != Version2)
+                    return Version2 < Version1;
+            }
+            return true;
         }
 
         /// <summary>
