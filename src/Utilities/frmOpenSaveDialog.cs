@@ -301,23 +301,9 @@ namespace BelriMex.Utilities
                         DateTime lastWriteTime = fileInfo.LastWriteTime;
                         itemData[0] = GetPathName(currentFileName);
                         itemData[1] = formatSize(fileSize);
-                        if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(creationTime))
-                        {
-                            itemData[2] = formatDate(creationTime.AddHours(1));
-                        }
-                        else
-                        {
-                            itemData[2] = formatDate(creationTime);
-                        }
+                        itemData[2] = formatDate(creationTime);
 
-                        if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(lastWriteTime))
-                        {
-                            itemData[3] = formatDate(lastWriteTime.AddHours(1));
-                        }
-                        else
-                        {
-                            itemData[3] = formatDate(lastWriteTime);
-                        }
+                        itemData[3] = formatDate(lastWriteTime);
                         // The item copies the strings into its subitems, so itemData can be reused
                         // on the next pass.
                         ListViewItem item1 = new ListViewItem(itemData, 0);
@@ -445,12 +431,12 @@ namespace BelriMex.Utilities
             {
                 if (!string.IsNullOrEmpty(txtFilename.Text.Trim()))
                 {
-                    if (SelectedNodePath != null)
+                    if (!string.IsNullOrEmpty(SelectedNodePath))
                     {
                         // The selected extension is appended to the typed name. For example,
                         // folder "C:\Videos", name "clip" and type ".avi" give
                         // "C:\Videos\clip.avi".
-                        m_fileToOpen = getFullPath(SelectedNodePath + '\\' + txtFilename.Text + cmbType.SelectedItem.ToString());
+                        m_fileToOpen = getFullPath(SelectedNodePath + '\\' + txtFilename.Text + Convert.ToString(cmbType.SelectedItem));
                         if (File.Exists(m_fileToOpen))
                         {
                             string msg = "File " + m_fileToOpen + " already exists.Do you want to replace it?";
@@ -462,7 +448,7 @@ namespace BelriMex.Utilities
                                 return;
                             }
 
-                            m_fileToOpen = getFullPath(SelectedNodePath + '\\' + txtFilename.Text + cmbType.SelectedItem.ToString());
+                            m_fileToOpen = getFullPath(SelectedNodePath + '\\' + txtFilename.Text + Convert.ToString(cmbType.SelectedItem));
                             Close();
                             return;
                         }
