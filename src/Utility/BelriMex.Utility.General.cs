@@ -35,9 +35,9 @@ namespace BelriMex.Utility
         private const uint SE_PRIVILEGE_ENABLED = 0x00000002;
 
         [DllImport("kernel32.dll")]
-        private static extern int GetCurrentProcess(); //Retrieves the pseudo handle of the current process
+        private static extern IntPtr GetCurrentProcess(); //Retrieves the pseudo handle of the current process
         [DllImport("advapi32.dll")]
-        private static extern bool OpenProcessToken(int ProcessHandle, uint DesiredAccess, ref int Tokenhandle);          //Retrieves a access token of a process 
+        private static extern bool OpenProcessToken(IntPtr ProcessHandle, uint DesiredAccess, ref IntPtr Tokenhandle);          //Retrieves a access token of a process 
         //LUID as "Locally Unique ID" - a structure that contains the two values required to represent an 
         //64 bit value. An API using a LUID allocates the memory and fills in the data before presenting a pointer to the LUID. 
         // Comes in handy for API calls that fill in data structures with LUIDs, like the Authentication API which fills in the login session information when a process logs on.
@@ -68,7 +68,7 @@ namespace BelriMex.Utility
         // Imported function http://msdn.microsoft.com/library/en-us/shutdown/base/initiatesystemshutdownex.asp - Pinvoke Imports non native .NET code.
         // Passing in complex values like the ShutdownReason as an integer would not cut it - required the enumeration type. 
         [DllImport("advapi32.dll")]
-        private static extern int AdjustTokenPrivileges(int TokenHandle, int DisableAllPrivileges, [MarshalAs(UnmanagedType.Struct)] ref TOKEN_PRIVILEGES NewState, int BufferLength, int PreviousState, int ReturnLength);
+        private static extern int AdjustTokenPrivileges(IntPtr TokenHandle, int DisableAllPrivileges, [MarshalAs(UnmanagedType.Struct)] ref TOKEN_PRIVILEGES NewState, int BufferLength, IntPtr PreviousState, IntPtr ReturnLength);
         [Flags]
         private enum ShutdownReason : uint
         {
@@ -145,8 +145,8 @@ namespace BelriMex.Utility
             // checked, so a failure only shows up as a false status.
             LookupPrivilegeValue(null, "SeShutdownPrivilege", ref pluid);
             //Get current process Handle
-            int Winpos = GetCurrentProcess();
-            int hProc = 0;
+            IntPtr Winpos = GetCurrentProcess();
+            IntPtr hProc = IntPtr.Zero;
             //Get Access token from Current process Handle
             OpenProcessToken(Winpos, TOKEN_ADJUST_PRIVILEGES | TOKEN_QUERY, ref hProc);
             //User one Privilege
@@ -155,7 +155,7 @@ namespace BelriMex.Utility
             tkp.Luid = pluid;
             int size = System.Runtime.InteropServices.Marshal.SizeOf(tkp);
             // Adjust token privileges.
-            int ret = AdjustTokenPrivileges(hProc, 0, ref tkp, size, 0, 0);
+            int ret = AdjustTokenPrivileges(hProc, 0, ref tkp, size, IntPtr.Zero, IntPtr.Zero);
 
             // Now reboot the computer. 
             ShutdownReason reason = ShutdownReason.SHTDN_REASON_MAJOR_APPLICATION | ShutdownReason.SHTDN_REASON_FLAG_PLANNED;
@@ -659,9 +659,9 @@ namespace BelriMex.Utility
             string cpuName = string.Empty;
             try
             {
-                // The key is opened writable, which needs administrator rights. Without them the
+                // The key is opened read-only, so no administrator rights are needed. Any
                 // exception is caught and an empty name is returned.
-                Microsoft.Win32.RegistryKey objCPU = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0", true);
+                Microsoft.Win32.RegistryKey objCPU = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0", false);
                 if (objCPU != null && objCPU.GetValue("ProcessorNameString") != null)
                 {
                     cpuName = objCPU.GetValue("ProcessorNameString").ToString();
@@ -1056,11 +1056,11 @@ namespace BelriMex.Utility
             {
                 using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    // The buffer is sized from the length at open time. With FileShare.ReadWrite
-                    // another writer may grow the file, and the extra data would overflow the
-                    // MemoryStream. Files of 2 GB or more fail in Convert.ToInt32.
+                    // The initial capacity is sized from the length at open time. With
+                    // FileShare.ReadWrite another writer may grow the file, and the MemoryStream
+                    // grows with it. Files of 2 GB or more fail in Convert.ToInt32.
                     returnBuf = new byte[Convert.ToInt32(fs.Length)];
-                    MemoryStream ms = new MemoryStream(returnBuf, 0, returnBuf.Length);
+                    MemoryStream ms = new MemoryStream(returnBuf.Length);
                     byte[] buf = new byte[4096];
                     if (fs.Length > 0)
                     {
@@ -1071,6 +1071,7 @@ namespace BelriMex.Utility
                             ms.Write(buf, 0, (int)bytesRead);
                         }
                     }
+                    returnBuf = ms.ToArray();
                     ms.Close();
                     fs.Close();
                 }
@@ -1168,7 +1169,12 @@ namespace BelriMex.Utility
             {
                 DateTime nistTime = GetTime();
                 // LastSysTime is only refreshed by a successful connection. If every server fails,
-                // it keeps the previous value, or DateTime.MinValue before any success.
+                // it keeps the previous value, or DateTime.MinValue before any success, so the
+                // clock is not judged in that case.
+                if (String.IsNullOrEmpty(LastHost))
+                {
+                    return false;
+                }
                 if (Math.Abs(SecondsDifference(nistTime, LastSysTime)) > THRESHOLD_SECONDS)
                 {
                     // Windows Time must be out by more than THRESHOLD_SECONDS so lets alert here
@@ -1212,7 +1218,7 @@ namespace BelriMex.Utility
                 // Leading number is the MJD (since modified julian is the displayed default)
                 // Followed by the UTC Time+Date Info
 
-                if (data.Substring(38, 9) != "UTC(NIST)")
+                if (data.Length < 47 || data.Substring(38, 9) != "UTC(NIST)")
                 {
                     return DateTime.MinValue;
                 }
