@@ -43,7 +43,7 @@ namespace BelriMex.Utility
         {
             lock (queue)
             {
-                if (queue.Count > 0 || Monitor.Wait(queue, millisecondsTimeout))
+                if (queue.Count > 0 || (Monitor.Wait(queue, millisecondsTimeout) && queue.Count > 0))
                 {
                     T t = queue.Dequeue();
                     Monitor.Pulse(queue);
@@ -70,7 +70,7 @@ namespace BelriMex.Utility
         {
             lock (queue)
             {
-                if (queue.Count >= maxCapacity)
+                while (queue.Count >= maxCapacity)
                 {
                     if (millisecondsTimeout.HasValue)
                     {
