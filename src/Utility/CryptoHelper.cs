@@ -75,7 +75,7 @@ namespace BelriMex.Utility
 
             try
             {
-                if (File.Exists(temporaryFilePath))
+                if (File.Exists(temporaryFilePath) && File.Exists(filePath))
                 {
                     File.Delete(temporaryFilePath);
                 }
