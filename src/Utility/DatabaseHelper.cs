@@ -31,7 +31,7 @@ namespace BelriMex.Utility
                 {
                     if (sqlEx.Number == 1205 || sqlEx.Number == -2) // SQL deadlock or timeout
                     {
-                        if(number_of_tries < 3)
+                        if(number_of_tries < 2)
                         {
                             string error_type = sqlEx.Number == -2 ? "Timeout" : "Deadlock";
                             Trace.WriteLine("Datatable Query Error: " + error_type + " going to try again");
@@ -73,7 +73,7 @@ namespace BelriMex.Utility
                 {
                     if (sqlEx.Number == 1205 || sqlEx.Number == -2) // SQL deadlock or timeout
                     {
-                        if (number_of_tries < 3)
+                        if (number_of_tries < 2)
                         {
                             string error_type = sqlEx.Number == -2 ? "Timeout" : "Deadlock";
                             Trace.WriteLine("Exec Query Error: " + error_type + " going to try again");
