@@ -11,11 +11,11 @@ namespace BelriMex.Utility
         private struct PROCESS_BASIC_INFORMATION
         {
             public int ExitStatus;  // int
-            public int PebBaseAddress;  // PebBaseAddress* 
-            public int AffinityMask;  // int 
+            public IntPtr PebBaseAddress;  // PebBaseAddress* 
+            public IntPtr AffinityMask;  // ULONG_PTR 
             public int BasePriority;  // int
-            public uint UniqueProcessId;  // uint 
-            public uint InheritedFromUniqueProcessId;  // uint
+            public IntPtr UniqueProcessId;  // ULONG_PTR 
+            public IntPtr InheritedFromUniqueProcessId;  // ULONG_PTR
         }
 
         [DllImport("ntdll.dll")]
@@ -24,7 +24,7 @@ namespace BelriMex.Utility
             uint processInformationLength, out uint returnLength);
 
         [DllImport("kernel32.dll")]
-        private static extern bool TerminateProcess(uint hProcess, int exitCode);
+        private static extern bool TerminateProcess(IntPtr hProcess, int exitCode);
 
         public static int KillProcess(string process)
         {
@@ -184,12 +184,12 @@ namespace BelriMex.Utility
 
                     NtQueryInformationProcess(p.Handle, 0, ref pbi,
                       (uint)Marshal.SizeOf(pbi), out uiReturnLength);
-                    if (pbi.InheritedFromUniqueProcessId == processID)
-                        TerminateProcessTree(p.Handle, pbi.UniqueProcessId, exitCode);
+                    if (pbi.InheritedFromUniqueProcessId.ToInt64() == processID)
+                        TerminateProcessTree(p.Handle, (uint)pbi.UniqueProcessId.ToInt64(), exitCode);
                 }
                 catch (Exception e) { }
             }
-            TerminateProcess((uint)hProcess, exitCode);
+            TerminateProcess(hProcess, exitCode);
         }
     }
 }
