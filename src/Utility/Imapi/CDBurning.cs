@@ -62,14 +62,17 @@ namespace BelriMex.Utility.Imapi
 
                 path = path.ToLower();
 
-                if (letter != '0' && letter == path[0])
+                if (letter != '0' && Char.ToLower(letter) == path[0])
                 {
                     m_discRecorder = recorder;
                     break;
                 }
 
-                m_discRecorder = recorder;
-                break;
+                if (letter == '0')
+                {
+                    m_discRecorder = recorder;
+                    break;
+                }
             }
 
 
