@@ -146,7 +146,16 @@ namespace BelriMex.Utility
             }
 
             CreateLogFileName();
-            backupLogFiles(numberOfBackupCopies);
+            try
+            {
+                FileInfo fi = new FileInfo(m_fullpath_filename);
+                if (fi.Exists && fi.Length >= Math.Min(Math.Max(fileSizeInMB, 1), 10) * 1024 * 1024)
+                {
+                    backupLogFiles(numberOfBackupCopies);
+                    System.IO.File.Move(m_fullpath_filename, m_fullpath_filename + ".1");
+                }
+            }
+            catch { }
             logMessage(null, message);
         }
 #region local_logging_private_methods
