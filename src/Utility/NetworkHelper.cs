@@ -382,7 +382,7 @@ namespace BelriMex.Utility
             if (Enable)
             {
                 // -p keeps the route in the registry so it survives a restart.
-                cmd = string.Format("route -p ADD {0} MASK 255.255.0.0 {1} metric 1 if 1", netForCard, NetworkCardAddress);
+                cmd = string.Format("route -p ADD {0} MASK 255.255.0.0 {1} metric 1", netForCard, NetworkCardAddress);
             }
             else
             {
