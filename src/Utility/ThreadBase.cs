@@ -133,10 +133,11 @@ namespace BelriMex.Utility
         /// </summary>
         protected void ResetThread()
         {
-            if (_thread != null)
+            Thread t = _thread;
+            if (t != null)
             {
                 stopEvent.Set();
-                _thread.Join();
+                t.Join();
                 _thread = null;
             }
             stopEvent.Reset();
@@ -187,10 +188,11 @@ namespace BelriMex.Utility
         /// </summary>
         protected void StopAndWait()
         {
-            if (_thread != null)
+            Thread t = _thread;
+            if (t != null)
             {
                 stopEvent.Set();
-                _thread.Join();
+                t.Join();
             }
         }
 
