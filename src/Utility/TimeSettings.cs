@@ -160,10 +160,10 @@ namespace BelriMex.Utility
         public class TokenPrivilegesAccess
         {
             [DllImport("advapi32.dll", CharSet = CharSet.Auto)]
-            public extern static int OpenProcessToken(int ProcessHandle, int DesiredAccess, ref int tokenhandle);
+            public extern static int OpenProcessToken(IntPtr ProcessHandle, int DesiredAccess, ref IntPtr tokenhandle);
 
             [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
-            public extern static int GetCurrentProcess();
+            public extern static IntPtr GetCurrentProcess();
 
             [DllImport("advapi32.dll", CharSet = CharSet.Auto)]
             public extern static int LookupPrivilegeValue(string lpsystemname, string lpname,
@@ -184,9 +184,9 @@ namespace BelriMex.Utility
             public const uint SE_PRIVILEGE_USED_FOR_ACCESS = (0x80000000);
 
             [DllImport("advapi32.dll", CharSet = CharSet.Auto)]
-            public extern static int AdjustTokenPrivileges(int tokenhandle, int disableprivs,
-       [MarshalAs(UnmanagedType.Struct)]ref TOKEN_PRIVILEGE Newstate, int bufferlength, int PreivousState,
-                                int Returnlength);
+            public extern static int AdjustTokenPrivileges(IntPtr tokenhandle, int disableprivs,
+       [MarshalAs(UnmanagedType.Struct)]ref TOKEN_PRIVILEGE Newstate, int bufferlength, IntPtr PreivousState,
+                                IntPtr Returnlength);
 
             /// <summary>
             /// Returns false only if a call throws. The native return codes are ignored, so true
@@ -198,7 +198,7 @@ namespace BelriMex.Utility
                 {
                     TOKEN_PRIVILEGE tp = new TOKEN_PRIVILEGE();
                     LUID luid = new LUID();
-                    int hToken = 0;
+                    IntPtr hToken = IntPtr.Zero;
 
                     // The token needs adjust rights to change privileges and query rights to read
                     // them.
@@ -214,7 +214,7 @@ namespace BelriMex.Utility
                     tp.Privilege.Luid = luid;
                     AdjustTokenPrivileges(hToken, 0, ref tp,
                         1024,
-                                0, 0);
+                                IntPtr.Zero, IntPtr.Zero);
 
                     return true;
                 }
@@ -233,7 +233,7 @@ namespace BelriMex.Utility
                 {
                     TOKEN_PRIVILEGE tp = new TOKEN_PRIVILEGE();
                     LUID luid = new LUID();
-                    int hToken = 0;
+                    IntPtr hToken = IntPtr.Zero;
 
                     OpenProcessToken(GetCurrentProcess(), TOKEN_ADJUST_PRIVILEGES | TOKEN_QUERY, ref hToken);
 
@@ -242,7 +242,7 @@ namespace BelriMex.Utility
                     tp.PrivilegeCount = 1;
                     tp.Privilege.Luid = luid;
                     AdjustTokenPrivileges(hToken, 0, ref tp,
-                        1024, 0, 0);
+                        1024, IntPtr.Zero, IntPtr.Zero);
 
                     return true;
                 }
