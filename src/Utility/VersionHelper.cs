@@ -112,18 +112,26 @@ namespace BelriMex.Utility
         /// <returns>bool whether new version is at least the minimum required</returns>
         public static bool VersionCheck(string CurrentVersion, string AtLeastVersion)
         {
-            long lCurrentVersion = ConvertVersionToLong(CurrentVersion);
-            long lAtLeastVersion = ConvertVersionToLong(AtLeastVersion);
-            return lAtLeastVersion <= lCurrentVersion;
+            return VersionCheck(CurrentVersion, AtLeastVersion, 0);
         }//bool VersionCheck(string CurrentVersion, string AtLeastVersion)
 
 
 
         public static bool VersionCheck(string CurrentVersion, string AtLeastVersion, int numToCheck)
         {
-            long lCurrentVersion = ConvertVersionToLong(CurrentVersion, numToCheck);
-            long lAtLeastVersion = ConvertVersionToLong(AtLeastVersion, numToCheck);
-            return lAtLeastVersion <= lCurrentVersion;
+            // Compared section by section, so "1.10" is above "1.9"; numToCheck above 0 limits
+            // the sections compared.
+            int maxSections = Math.Max(NumberOfSections(CurrentVersion), NumberOfSections(AtLeastVersion));
+            if (numToCheck > 0 && numToCheck < maxSections)
+                maxSections = numToCheck;
+            for (int section = 1; section <= maxSections; section++)
+            {
+                int tmpCurrent = GetVersionSection(CurrentVersion, section);
+                int tmpMin = GetVersionSection(AtLeastVersion, section);
+                if (tmpCurrent != tmpMin)
+                    return tmpCurrent > tmpMin;
+            }
+            return true;
         }//bool VersionCheck(string CurrentVersion, string AtLeastVersion, int numToCheck)
 
         public static bool VersionCheckBySection(string CurrentVersion, string AtLeastVersion)
