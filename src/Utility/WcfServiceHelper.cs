@@ -90,7 +90,7 @@ namespace BelriMex.Utility
 				DataContractSerializerOperationBehavior dataContractBehavior = op.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
 				if (dataContractBehavior != null)
 				{
-					dataContractBehavior.MaxItemsInObjectGraph = 0xFFFF; //Way Up to eliminate arbitrary message size sent from the client to the service  65535;//256*256-1
+					dataContractBehavior.MaxItemsInObjectGraph = int.MaxValue; //Way Up to eliminate arbitrary message size sent from the client to the service
 				}
 			}
 			return myChannelFactory.CreateChannel();
