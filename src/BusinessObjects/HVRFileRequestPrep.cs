@@ -36,7 +36,7 @@ namespace BelriMex.BusinessObjects
         /// two clock reads can straddle a tick, so the value may be off by a fraction that the cast
         /// truncates.
         /// </summary>
-        private int _dvrMinToUTC = (int)(DateTime.UtcNow - DateTime.Now).TotalMinutes;
+        private int _dvrMinToUTC = (int)Math.Round((DateTime.UtcNow - DateTime.Now).TotalMinutes);
         #endregion
         #region private methods
 
@@ -90,10 +90,11 @@ namespace BelriMex.BusinessObjects
             : base((HVRFileRequest)copyMe)
         {
 
-            // Only the encryption flag and file type are copied here; local time and UTC offset
-            // take fresh defaults from this machine.
+            // The encryption flag, file type, local time and UTC offset are all copied here.
             this.IsVideoToCentralEncrypted = copyMe.IsVideoToCentralEncrypted;
             this.FileType = copyMe.FileType;
+            this._dvrLocalTime = copyMe._dvrLocalTime;
+            this._dvrMinToUTC = copyMe._dvrMinToUTC;
 
         }
 

@@ -66,8 +66,8 @@ namespace BelriMex.BusinessObjects
 
         /// <summary>
         /// Copy constructor. The address list is rebuilt element by element, so later changes to
-        /// either object's list do not reach the other. The camera update interval is not copied
-        /// and keeps its default of 5.
+        /// either object's list do not reach the other. The camera update interval is copied
+        /// as well.
         /// </summary>
         public HVRecorder(HVRecorder h)
             : base(h)
@@ -75,6 +75,7 @@ namespace BelriMex.BusinessObjects
             this.HVRGuid = h.HVRGuid;
             this.SerialNumber = h.SerialNumber;
             this.HeartbeatSeconds = h.HeartbeatSeconds;
+            this.CameraUpdateMinutes = h.CameraUpdateMinutes;
             this.UserName= h.UserName;
             this.Password = h.Password;
             this.DVRName = h.DVRName;
@@ -562,7 +563,7 @@ namespace BelriMex.BusinessObjects
         {
             // The element is left out entirely when the value is zero or negative, rather than
             // written empty.
-            get { return (this.MemoryMB > 0) ? "<RAMMB>" + this.MemoryMB.ToString() + "</RAMMB>" : ""; }
+            get { return (this.MemoryMB > 0) ? "<RAMMB>" + this.MemoryMB.ToString(System.Globalization.CultureInfo.InvariantCulture) + "</RAMMB>" : ""; }
         }
 
         private string CPUNameXML
