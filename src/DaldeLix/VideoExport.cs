@@ -207,7 +207,7 @@ namespace DaldeLix
         {
           Cleanup();
 
-          if (m_UserCancel == 1)   //Cancel
+          if (m_UserCancel == (int)CancelResult.CANCEL_AND_DELETE)
           {
             try
             {
@@ -225,7 +225,7 @@ namespace DaldeLix
           }
         }
         m_done = true;
-        if (m_UserCancel != 1)   //Not Cancel
+        if (m_UserCancel != (int)CancelResult.CANCEL_AND_DELETE)
         {
 
           MovieMakerFile mMakerFile = new MovieMakerFile();
@@ -274,7 +274,7 @@ namespace DaldeLix
             m_triggerFrameRecord.FrameTime,
             m_triggerFrameRecord.VideoFrameSize,
             m_frameOffset,
-            m_lastFileFrameIndex + (uint)(m_triggerFrameRecord.LastIFrameIndex));
+            m_lastFileFrameIndex + m_triggerFrameRecord.LastIFrameIndex);
         m_m4vStream.Write(videoBuffer, 0, videoBuffer.Length);
         m_frameOffset += (uint)videoBuffer.Length;
         m_framesRecorded++;
@@ -299,14 +299,14 @@ namespace DaldeLix
 
     private string OpenOutput(string fileName)
     {
-      string m4vName = m_exportPath + fileName + ".ctf";
-      string ctfName = m_exportPath + fileName + ".m4v";
+      string ctfName = m_exportPath + fileName + ".ctf";
+      string m4vName = m_exportPath + fileName + ".m4v";
 
-      RemoveDestinationFile(m4vName);
       RemoveDestinationFile(ctfName);
+      RemoveDestinationFile(m4vName);
 
-      m_TriggerWriter = new TriggerFileWriter(m4vName, 0, 0);
-      m_m4vStream = new System.IO.FileStream(ctfName, System.IO.FileMode.CreateNew);
+      m_TriggerWriter = new TriggerFileWriter(ctfName, 0, 0);
+      m_m4vStream = new System.IO.FileStream(m4vName, System.IO.FileMode.CreateNew);
 
       m_frameOffset = 0;
       m_lastFileFrameIndex = 0;
