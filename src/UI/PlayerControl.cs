@@ -647,7 +647,7 @@ namespace BelriMex.UI
                 else
                 {
                     // Move to the prev available file/minute
-                    m_currentMinuteOffset = m_minuteOffsets[(int)m_nCurrentFileIndex].currentOffset;
+                    m_currentMinuteOffset = m_minuteOffsets[m_nCurrentFileIndex].currentOffset;
                 }
             }
             AdjustTime();
@@ -798,8 +798,8 @@ namespace BelriMex.UI
             }
            
             // replace file extension frame information file
-            int index1 = file.FileName.IndexOf(".m");
-            string newName = file.FileName.Substring(0, index1) + ".ctf";
+            int extIndex = file.FileName.IndexOf(".m");
+            string newName = file.FileName.Substring(0, extIndex) + ".ctf";
             using (TriggerFileReader reader = new TriggerFileReader(newName, this.m_RemoteServerAddress))
             {
                 if (reader != null)
@@ -816,7 +816,7 @@ namespace BelriMex.UI
                         // The smart search reader takes precedence.
                         if (m_IsPlayingTriggerVideoOnly && m_TriggerSearchFileReader != null)
                         {
-                            frames = (int)file.Frames;
+                            frames = file.Frames;
                             m_TriggerSearchFileReader.SetPosition(file.SmartSearchFileOffset);
                         }
                         else
@@ -826,26 +826,26 @@ namespace BelriMex.UI
                      }
                     else
                     {
-                        frames = (int)file.Frames;
+                        frames = file.Frames;
                         m_SmartSearchFileReader.SetPosition(file.SmartSearchFileOffset);
                   
                     }
 
                     file.m_MpegFrames = new MpegFrames[frames];
 
-                    int index3 = 0;
+                    int lastIFrame = 0;
                 
                     for (int i = 0; i < frames; ++i)
                     {
-                        uint index2;
+                        uint triggerIndex;
                         TriggerFileReader.TriggerFileRecord tfr;
 
                         if (m_SmartSearchFileReader == null)
                         {
                             if (m_IsPlayingTriggerVideoOnly && m_TriggerSearchFileReader != null)
                             {
-                                index2 = m_TriggerSearchFileReader.ReadNextIndex();
-                                reader.ReadFrame(index2, out tfr);
+                                triggerIndex = m_TriggerSearchFileReader.ReadNextIndex();
+                                reader.ReadFrame(triggerIndex, out tfr);
                             }
                             else
                             {
@@ -869,11 +869,11 @@ namespace BelriMex.UI
                            file.m_MpegFrames[i].nFrameType == (uint)eSampleType.CC_SAMPLETYPE_MJPEG)
                         {
                             // only I-Frames points to the next I-Frame 
-                            for (int j = index3; j < i; j++)
+                            for (int j = lastIFrame; j < i; j++)
                             {
                                 file.m_MpegFrames[j].nNextIFrame = (uint)i;
                             }
-                            index3 = i;
+                            lastIFrame = i;
                         }
                         file.m_MpegFrames[i].dtFrame = tfr.FrameTime;
                         // copy Sensor Data
@@ -894,11 +894,11 @@ namespace BelriMex.UI
                         // LastIFrameIndex, so the last I-frame is taken from this list instead.
                         if (m_SmartSearchFileReader != null)
                         {
-                            file.m_MpegFrames[i].nlastIFrame = (uint)index3;
+                            file.m_MpegFrames[i].nlastIFrame = (uint)lastIFrame;
                         }
                     }
                     // fix pending frames
-                    for (int j = index3; j < frames; j++)
+                    for (int j = lastIFrame; j < frames; j++)
                     {
                         file.m_MpegFrames[j].nNextIFrame = (uint)(frames - 1);
                     }
@@ -1855,7 +1855,7 @@ namespace BelriMex.UI
                     {
                         int index = (int)file.m_MpegFrames[0].nWindow;
                         int frameSize = (int)file.m_MpegFrames[frame].nVideoFrameSize;
-                        m_videoWindow[index].m_Currentframe = (int)frame;
+                        m_videoWindow[index].m_Currentframe = frame;
                         m_videoWindow[index].m_Currentframefile = file.FileName;
                         if (file.IsGrandEye == true)
                         {
@@ -2216,7 +2216,7 @@ namespace BelriMex.UI
                     if (m_videoWindow[i].m_videoInit && m_videoWindow[i].m_Currentframefile != null && m_videoWindow[i].m_Currentframe != -1)
                     {
 
-                        int frame = (int)m_videoWindow[i].m_Currentframe;
+                        int frame = m_videoWindow[i].m_Currentframe;
                         // Get the VideoFile
                         VideoFile file = m_fileList.ToList().FirstOrDefault(f => f.FileName == m_videoWindow[i].m_Currentframefile);
 
@@ -2402,7 +2402,7 @@ namespace BelriMex.UI
 
         /// <summary>
         /// Splits the control into equal cells in row-major order, so the cell index is row *
-        /// across + column. mainY accumulates the horizontal offset and mainX the vertical one. For
+        /// across + column. offsetX accumulates the horizontal offset and offsetY the vertical one. For
         /// example, a 640x480 control with layout 2 gives 320x240 cells, and cell 3 sits at
         /// (320,240).
         /// </summary>
@@ -2425,19 +2425,19 @@ namespace BelriMex.UI
             _h = this.Height;
             cellWidth = (double)_w / (double)m_nTilesAcross;
             cellHeigth = (double)_h / (double)m_nTilesDown;
-            double mainX = 0.0;
+            double offsetY = 0.0;
             StringFormat stringFormat = new StringFormat();
             for (ushort cellY = 0; cellY < m_nTilesDown; cellY++)
             {
-                double mainY = 0;
+                double offsetX = 0;
                 for (ushort cellX = 0; cellX < m_nTilesAcross; cellX++)
                 {
-                    Rectangle pos = new Rectangle((int)(_x + mainY), (int)(_y + mainX), (int)(cellWidth), (int)(cellHeigth));
+                    Rectangle pos = new Rectangle((int)(_x + offsetX), (int)(_y + offsetY), (int)(cellWidth), (int)(cellHeigth));
                     m_videoWindow[cellIndex].m_rc = new RECT(pos.Left, pos.Top, pos.Right, pos.Bottom);
-                    mainY += cellWidth;
+                    offsetX += cellWidth;
                     cellIndex++;
                 }
-                mainX += cellHeigth;
+                offsetY += cellHeigth;
             }
         }
         /// <summary>
@@ -2461,17 +2461,17 @@ namespace BelriMex.UI
             _h = FinalImageSize.Height;
             cellWidth = (double)_w / (double)m_nTilesAcross;
             cellHeigth = (double)_h / (double)m_nTilesDown;
-            double mainX = 0.0;
+            double offsetY = 0.0;
             StringFormat stringFormat = new StringFormat();
 
             Dictionary<Bitmap, Rectangle> returnBitmaps = new Dictionary<Bitmap, Rectangle>();
 
             for (ushort cellY = 0; cellY < m_nTilesDown; cellY++)
             {
-                double mainY = 0;
+                double offsetX = 0;
                 for (ushort cellX = 0; cellX < m_nTilesAcross; cellX++)
                 {
-                    Rectangle pos = new Rectangle(_x + (int)mainY, _y + (int)mainX, (int)(cellWidth), (int)(cellHeigth));
+                    Rectangle pos = new Rectangle(_x + (int)offsetX, _y + (int)offsetY, (int)(cellWidth), (int)(cellHeigth));
                     if (Images[cellIndex] != null)
                     {
                         returnBitmaps.Add(Images[cellIndex], pos);
@@ -2481,10 +2481,10 @@ namespace BelriMex.UI
                         Bitmap Black_image = new Bitmap((int)cellWidth, (int)cellHeigth);
                         returnBitmaps.Add(Black_image, pos);
                     }
-                    mainY += cellWidth;
+                    offsetX += cellWidth;
                     cellIndex++;
                 }
-                mainX += cellHeigth;
+                offsetY += cellHeigth;
             }
             return returnBitmaps;
         }
@@ -2510,14 +2510,14 @@ namespace BelriMex.UI
             _h = this.Height;
             cellWidth = (double)_w / (double)m_nTilesAcross;
             cellHeigth = (double)_h / (double)m_nTilesDown;
-            double mainX = 0.0;
+            double offsetY = 0.0;
             StringFormat stringFormat = new StringFormat();
             for (ushort cellY = 0; cellY < m_nTilesDown; cellY++)
             {
-                double mainY = 0;
+                double offsetX = 0;
                 for (ushort cellX = 0; cellX < m_nTilesAcross; cellX++)
                 {
-                    Rectangle pos = new Rectangle(_x + (int)mainY, _y + (int)mainX, (int)(cellWidth), (int)(cellHeigth));
+                    Rectangle pos = new Rectangle(_x + (int)offsetX, _y + (int)offsetY, (int)(cellWidth), (int)(cellHeigth));
                     e.Graphics.DrawRectangle(Pens.White, pos);
                     pos.Inflate(-1, -1);
                     e.Graphics.DrawRectangle(Pens.Black, pos);
@@ -2527,8 +2527,8 @@ namespace BelriMex.UI
                         string sCaption = "Waiting for frame........";
                         SizeF sCaptionSize = e.Graphics.MeasureString(sCaption, m_fntText, (int)cellWidth);
                         float caption_x, caption_y;
-                        caption_x = (float)(_x + mainY + ((int)cellWidth - sCaptionSize.Width) / 2);
-                        caption_y = (float)(_y + mainX + ((int)cellHeigth - sCaptionSize.Height) / 2);
+                        caption_x = (float)(_x + offsetX + ((int)cellWidth - sCaptionSize.Width) / 2);
+                        caption_y = (float)(_y + offsetY + ((int)cellHeigth - sCaptionSize.Height) / 2);
                         System.Drawing.RectangleF rColoredRect = new System.Drawing.RectangleF(caption_x, caption_y, sCaptionSize.Width, sCaptionSize.Height);
                         rColoredRect.Inflate(5, 2);
 
@@ -2537,10 +2537,10 @@ namespace BelriMex.UI
                     }
 
                     m_videoWindow[cellIndex].m_rc = new RECT(pos.Left, pos.Top, pos.Right, pos.Bottom);
-                    mainY += cellWidth;
+                    offsetX += cellWidth;
                     cellIndex++;
                 }
-                mainX += cellHeigth;
+                offsetY += cellHeigth;
             }
             RefreshVideo();
         }
@@ -2675,7 +2675,7 @@ namespace BelriMex.UI
                         else
                         {
                             waitms -= waitms2;
-                            ms = (int)Math.Round((double)waitms / (double)m_speed);
+                            ms = (int)Math.Round(waitms / (double)m_speed);
                         }
 
                         //
@@ -3091,18 +3091,18 @@ namespace BelriMex.UI
                     pos >= m_nextMinuteOffset)
                 {
                     Move2NextFile(pos);
-                    m_nCurrentFrame = pos - (int)m_currentMinuteOffset;
+                    m_nCurrentFrame = pos - m_currentMinuteOffset;
                     pos = m_nCurrentFrame;
                 }
                 else if (pos < m_currentMinuteOffset)
                 {
                     Move2PrevFile(pos);
-                    m_nCurrentFrame = pos - (int)m_currentMinuteOffset;
+                    m_nCurrentFrame = pos - m_currentMinuteOffset;
                     pos = m_nCurrentFrame;
                 }
                 else
                 {
-                    pos -= (int)m_currentMinuteOffset;
+                    pos -= m_currentMinuteOffset;
                     m_nCurrentFrame = pos;
                 }
 
@@ -3168,7 +3168,7 @@ namespace BelriMex.UI
                     if (pos > m_minuteOffsets[i].currentOffset &&
                         pos <= m_minuteOffsets[i].nextOffset)
                     {
-                        m_nCurrentFileIndex = (int)i;
+                        m_nCurrentFileIndex = i;
                         break;
                     }
                 }
