@@ -102,7 +102,7 @@ namespace BelriMex.UI
         /// </summary>
         public IntPtr m_pBelriMex360Wrapper = IntPtr.Zero;
 
-        private PlayerControl pbHandle;
+        private PlayerControl m_owner;
         public Panel m_DisplayPanel;
         private bool m_bMouseInWindow = false;
 
@@ -128,7 +128,7 @@ namespace BelriMex.UI
         /// </summary>
         public GrandEyeVideoObject(PlayerControl pc, int width, int height, int left, int top)
         {
-            pbHandle = pc;
+            m_owner = pc;
             m_DisplayPanel = new Panel();
             m_DisplayPanel.Location = new Point(left, top);
             m_DisplayPanel.Size = new Size(width, height);
@@ -151,10 +151,10 @@ namespace BelriMex.UI
 
             // Layout is suspended around the add so the parent does not relayout mid-insert, and
             // Refresh repaints it with the new panel.
-            pbHandle.SuspendLayout();
-            pbHandle.Controls.Add(m_DisplayPanel);
-            pbHandle.ResumeLayout();
-            pbHandle.Refresh();
+            m_owner.SuspendLayout();
+            m_owner.Controls.Add(m_DisplayPanel);
+            m_owner.ResumeLayout();
+            m_owner.Refresh();
         }
 
 
@@ -192,14 +192,14 @@ namespace BelriMex.UI
 
         /// <summary>	Resize video window.  </summary>
         ///
-        /// <param name="HWND">  	The hwnd. </param>
+        /// <param name="owner">  	The player control that holds the video window. </param>
         /// <param name="width"> 	The width. </param>
         /// <param name="height">	The height. </param>
-        public void ResizeVideoWindow(PlayerControl HWND, int width, int height, int left, int top)
+        public void ResizeVideoWindow(PlayerControl owner, int width, int height, int left, int top)
         {
             // Only the stored owner reference changes; the panel stays in the control it was first
             // added to.
-            pbHandle = HWND;
+            m_owner = owner;
             if (m_DisplayPanel != null)
             {
                 m_DisplayPanel.Location = new Point(left, top);

@@ -758,7 +758,7 @@ namespace BelriMex.UI
             // Matching is by exact file name against the cache key; this is a nested scan over the
             // list for each cache entry.
             IEnumerable<KeyValuePair<string, CacheFileParameters>> cfiles = 
-                             CacheFile.CacheFileCollection.Where(emp => (fileslist.Where(emp2 => emp2.FileName == emp.Key).Count() > 0));
+                             CacheFile.CacheFileCollection.Where(entry => (fileslist.Where(file => file.FileName == entry.Key).Count() > 0));
 
             foreach (KeyValuePair<string, CacheFileParameters> qfile in cfiles)
                 progress += qfile.Value.Offsets.Count;

@@ -1094,11 +1094,6 @@ namespace BelriMex.Utilities
                         // with the folder date.
                         DateTime dtCurrent = new DateTime(dtRemove.Year, dtRemove.Month, dtRemove.Day);
 
-                        string s1 = dtCurrent.ToString();
-                        string ss2 = dt.ToString();
-                        s1 = s1 ?? "";
-                        ss2 = ss2 ?? "";
-
                         // Delete videos of the day
                         if (dt == dtCurrent)
                         {
