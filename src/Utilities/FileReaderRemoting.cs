@@ -493,7 +493,7 @@ namespace BelriMex.Utilities
                 RP._offset = offset;
                 RP._size = size;
 
-                _bytes = int.Parse(ReadFromStream(RP._pData, RP._offset, RP._size).ToString());
+                _bytes = ReadFromStream(RP._pData, RP._offset, RP._size);
                 RP._mreStart.Set();
                 return _bytes;
 
@@ -510,7 +510,7 @@ namespace BelriMex.Utilities
             return 0;
         }
 
-        private object ReadFromStream(byte[] pData, int offset, int size)
+        private int ReadFromStream(byte[] pData, int offset, int size)
         {
             int numBytes = 0;
             // The offset argument is only an index into pData, so m_offset ends up at old + bytes
@@ -665,11 +665,11 @@ namespace BelriMex.Utilities
             if (file_cached)
             {
                 CacheFile.CacheFileCollection.TryGetValue(m_fileName, out _cfp);
-                ret = _cfp.Offsets.Contains((uint)m_offset);
+                ret = _cfp.Offsets.Contains(m_offset);
                 if (!ret)
                 {
                     CacheFile.CacheFileCollection.Remove(m_fileName);
-                    _cfp.Offsets.Add((uint)m_offset);
+                    _cfp.Offsets.Add(m_offset);
                     CacheFile.CacheFileCollection.Add(m_fileName, _cfp);
                 }
 
@@ -677,7 +677,7 @@ namespace BelriMex.Utilities
             if ((!ret)|| !file_cached)
             {
 
-                TestCachePosition((uint)m_offset, (uint)size);
+                TestCachePosition(m_offset, (uint)size);
 
             }
 
@@ -700,18 +700,18 @@ namespace BelriMex.Utilities
             if (file_cached)
             {
                 CacheFile.CacheFileCollection.TryGetValue(m_fileName, out _cfp);
-                ret = _cfp.Offsets.Contains((uint)m_offset);
+                ret = _cfp.Offsets.Contains(m_offset);
                 if (!ret)
                 {
                     CacheFile.CacheFileCollection.Remove(m_fileName);
-                    _cfp.Offsets.Add((uint)m_offset);
+                    _cfp.Offsets.Add(m_offset);
                     CacheFile.CacheFileCollection.Add(m_fileName, _cfp);
                 }
 
             }
             if ((!ret)|| !file_cached)
             {             
-                TestCachePosition((uint)m_offset, (uint)size);
+                TestCachePosition(m_offset, (uint)size);
 
             }
 
@@ -722,7 +722,7 @@ namespace BelriMex.Utilities
                 VideoFrameState vf = new VideoFrameState();
                 vf.IsCached = (!ret) ? false : file_cached;
                 vf.ParentFilePath = m_fileName;
-                vf.Offset = (uint)m_offset;
+                vf.Offset = m_offset;
                 fl.Invoke(vf);
             }
         }
