@@ -212,7 +212,7 @@ namespace BelriMex.BusinessObjects
         {
             get { return _alarmName; }
             // Trims the name on every set; a null value throws here.
-            set { _alarmName = ((string)value).Trim(); }
+            set { _alarmName = value.Trim(); }
         }
         public Contact() { }
         public Contact(int contactnumber, bool normallyopen, bool contactopen)
@@ -720,7 +720,7 @@ namespace BelriMex.BusinessObjects
         {
             get { return _cameraName; }
             // Trims on set; a null name throws.
-            set { _cameraName = ((string)value).Trim(); }
+            set { _cameraName = value.Trim(); }
         }
         [XmlElement("CAMERAIDONHVR", Form = XmlSchemaForm.Unqualified, DataType = "int")]
         [DataMember]

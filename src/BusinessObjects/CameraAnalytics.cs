@@ -599,7 +599,7 @@ namespace BelriMex.BusinessObjects
 		{
 			// Setting Classification to 0 marks the event as camera-based, so the zone, rule and
 			// type elements are written to XML.
-			Classification			= (int)0;
+			Classification			= 0;
 			_analyticsType			= analyticsType;
 			AnalyticsEventTypeDesc  = analyticTypeDesc;
 			ZoneName				= zone;

@@ -30,7 +30,7 @@ namespace BelriMex.BusinessObjects
         /// The offset is the machine's UTC offset at construction, truncated to whole minutes. For
         /// example, UTC-5 gives -300. Deserialization overwrites it with the sender's value.
         /// </summary>
-        private int _minToLocal = (int)((TimeSpan)(DateTime.Now - DateTime.UtcNow)).TotalMinutes;
+        private int _minToLocal = (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes;
         #endregion
         public EventInfoRowBase()
         {

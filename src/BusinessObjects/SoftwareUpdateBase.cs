@@ -164,7 +164,7 @@ namespace BelriMex.BusinessObjects {
         [XmlElement("UPDATEDEL", Form = System.Xml.Schema.XmlSchemaForm.Unqualified, DataType="int")]
         [DataMember()]
         public int UpdateDeletedInt {
-            get { return _updateDeleted ? (int)1 : (int)0; }
+            get { return _updateDeleted ? 1 : 0; }
             set {
                 if (value == 0) { _updateDeleted = false; } else { _updateDeleted = true; }
             }
@@ -364,7 +364,7 @@ namespace BelriMex.BusinessObjects {
         [XmlElement("ISERROR", Form = System.Xml.Schema.XmlSchemaForm.Unqualified, DataType="int")]
         [DataMember()]
         public int IsErrorINT {
-            get { return _isError ? (int)1 : (int)0; }
+            get { return _isError ? 1 : 0; }
             set {
                 if (value == 0) { _isError = false; } else { _isError = true; }
             }

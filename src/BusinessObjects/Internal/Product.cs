@@ -71,7 +71,7 @@ namespace BelriMex.BusinessObjects.Internal {
         [XmlElement("GBSX", Form = XmlSchemaForm.Unqualified, DataType = "int")]
         [DataMember()]
         public int GetbySCXIInt {
-            get { return _getByScxiCode ? (int)1 : (int)0; }
+            get { return _getByScxiCode ? 1 : 0; }
             set { _getByScxiCode = value == 0 ? false : true; }
         }
 
@@ -366,14 +366,14 @@ namespace BelriMex.BusinessObjects.Internal {
         [XmlElement("NUMEXIST", Form = XmlSchemaForm.Unqualified, DataType="int")]
         [DataMember]
         public int SerialNumberExistINT {
-            get { return _serialNumberExists ? (int)1 : (int)0; }
+            get { return _serialNumberExists ? 1 : 0; }
             set { _serialNumberExists = value == 0 ? false : true; }
         }
 
         [XmlElement("CHKDONE", Form = XmlSchemaForm.Unqualified, DataType="int")]
         [DataMember]
         public int SerialNumberCheckDoneINT {
-            get { return _serialNumberExistCheckDone ? (int)1 : (int)0; }
+            get { return _serialNumberExistCheckDone ? 1 : 0; }
             set { _serialNumberExistCheckDone = value == 0 ? false : true; }
         }
 
