@@ -45,15 +45,15 @@ namespace BelriMex.Utility
             wr.Write(0x45564157); // "WAVE"
             wr.Write(0x20746d66); // "fmt "
             wr.Write(16); // Subchunk1Size
-            wr.Write((short)COMPRESSION); // AudioFormat
-            wr.Write((short)CHANNELS); // NumChannels
-            wr.Write((int)SAMPLE_RATE); // SampleRate
+            wr.Write(COMPRESSION); // AudioFormat
+            wr.Write(CHANNELS); // NumChannels
+            wr.Write(SAMPLE_RATE); // SampleRate
             // ByteRate equals SAMPLE_RATE, and BlockAlign equals CHANNELS, only because samples
             // are 8-bit mono. Changing BITS_PER_SAMPLE or CHANNELS means both of these lines must
             // change.
-            wr.Write((int)SAMPLE_RATE); // ByteRate
-            wr.Write((short)CHANNELS); // BlockAlign
-            wr.Write((short)BITS_PER_SAMPLE); // BitsPerSample
+            wr.Write(SAMPLE_RATE); // ByteRate
+            wr.Write(CHANNELS); // BlockAlign
+            wr.Write(BITS_PER_SAMPLE); // BitsPerSample
             wr.Write(0x61746164); //  "data"
             wr.Write(audio.Length); // Subchunk2Size
             wr.Write(audio);

@@ -51,8 +51,7 @@ namespace BelriMex.Utility
         /// </summary>
         public static string GetLogFileDirectory()
         {
-            string dir = DirectorySecurity.DirectoryPath;
-            return dir;
+            return DirectorySecurity.DirectoryPath;
            
         }
 

@@ -95,7 +95,7 @@ namespace BelriMex.Utility
                                     string startmode = rk.GetValue("Start").ToString();
                                     if (startmode.Trim() != "4")
                                     {
-                                        rk.SetValue("Start", (int)4);// 4 = Disabled so that it does not start on reboot
+                                        rk.SetValue("Start", 4);// 4 = Disabled so that it does not start on reboot
                                         serviceDisabled = true;
                                     }
 

@@ -106,14 +106,14 @@ namespace BelriMex.SmartCamHvr.Client.Data
         /// </summary>
         public int VideoType
         {
-            get { return (int)_outputVideoType; }
+            get { return _outputVideoType; }
             set
             {
                 // Zero and negative values are ignored, so the type stays at its last positive
                 // value, which starts at 1.
                 if (value > 0)
                 {
-                    _outputVideoType = (int)value;
+                    _outputVideoType = value;
                 }
             }
         }

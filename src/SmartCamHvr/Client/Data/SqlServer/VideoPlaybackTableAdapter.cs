@@ -252,7 +252,7 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
                                 string[] splitString = reader.GetString(0).Split(',');
                                 for (int i = 0; i < splitString.Length; i++)
                                 {
-                                    record.CameraID = int.Parse(splitString[i].ToString());
+                                    record.CameraID = int.Parse(splitString[i]);
                                     // The same record is reused for each id, so a copy is added
                                     // each time to keep the entries distinct.
                                     collection.Add(new VideoPlaybackDefaultCameras(record));
