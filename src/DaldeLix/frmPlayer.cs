@@ -549,9 +549,7 @@ namespace DaldeLix
                         // because it becomes totalFrames and the scroll maximum below.
                         offset += numFrames;
 
-                        string fileName = v.FileName.ToString();
-
-                        AddVideoFile( v.FileID, v.CameraID, v.CameraSampleType, Preferences.GetCameraResolution( v.CameraResolution ), fileName, v.StartDate, length, numFrames, v.CameraName, v.CameraVendorDesc, v.IsGrandEye );
+                        AddVideoFile( v.FileID, v.CameraID, v.CameraSampleType, Preferences.GetCameraResolution( v.CameraResolution ), v.FileName, v.StartDate, length, numFrames, v.CameraName, v.CameraVendorDesc, v.IsGrandEye );
                     }
 
                     if ( m_listFiles.Count > 0 )
@@ -772,11 +770,11 @@ namespace DaldeLix
             m_pvData.bih.biSizeImage = Math.Abs( m_pvData.bih.biWidth * m_pvData.bih.biHeight * 3 );
             m_pvData.bih.biPlanes = 1;
             m_pvData.bih.biBitCount = 24;
-            m_pvData.bih.biCompression = (int)0;
-            m_pvData.bih.biXPelsPerMeter = (int)0;
-            m_pvData.bih.biYPelsPerMeter = (int)0;
-            m_pvData.bih.biClrUsed = (int)0;
-            m_pvData.bih.biClrImportant = (int)0;
+            m_pvData.bih.biCompression = 0;
+            m_pvData.bih.biXPelsPerMeter = 0;
+            m_pvData.bih.biYPelsPerMeter = 0;
+            m_pvData.bih.biClrUsed = 0;
+            m_pvData.bih.biClrImportant = 0;
 
             // A zero-sized image (zero width or height) is rejected before any bytes are copied.
             if ( m_pvData.bih.biSizeImage < 1 )
@@ -1336,7 +1334,7 @@ namespace DaldeLix
                 {
                     // Any old file is removed first, and a failed delete is ignored. Playback
                     // resumes only after a successful save.
-                    File.Delete( saveFileDialog1.FileName.ToString() );
+                    File.Delete( saveFileDialog1.FileName );
                 }
                 catch
                 {

@@ -503,18 +503,15 @@ namespace BelriMex.UI
         /// <returns></returns>
         public bool OpenVideoFiles(VideoFile video)
         {
-            bool result = m_videoPlayer.OpenVideoFiles(video);
-            return (result);
+            return m_videoPlayer.OpenVideoFiles(video);
         }
         public bool OpenVideoFilesEx(List<VideoFile> fileList)
         {
-            bool result = m_videoPlayer.OpenVideoFilesEx(fileList);
-            return (result);
+            return m_videoPlayer.OpenVideoFilesEx(fileList);
         }
         public bool OpenVideoFiles(List<VideoFile> fileList)
         {
-            bool result = m_videoPlayer.OpenVideoFiles(fileList);
-            return (result);
+            return m_videoPlayer.OpenVideoFiles(fileList);
         }
 
 
@@ -522,10 +519,9 @@ namespace BelriMex.UI
                                     int CameraID,
                                     string CameraName)
         {
-            bool result = m_videoPlayer.SetWindowCamera(WindowID,
-                                                        CameraID,
-                                                        CameraName);
-            return (result);
+            return m_videoPlayer.SetWindowCamera(WindowID,
+                                                 CameraID,
+                                                 CameraName);
         }
 
 
