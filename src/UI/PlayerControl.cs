@@ -2566,7 +2566,7 @@ namespace BelriMex.UI
                 int frameIndex = 0;
                 int file_index = 0;
                 double waitms = 0.0f;
-                double waitms2 = 0.0f;
+                double drawMs = 0.0f;
                 int ms = 0;
                 while (!shuttingDown)
                 {
@@ -2644,27 +2644,27 @@ namespace BelriMex.UI
                         //
                         // Calculate required sleep time for framerate
                         //                    
-                        TimeSpan sleeptimespan1;
+                        TimeSpan frameGap;
                         // The wait is the real gap between the stored current time and the next
                         // frame's time stamp. In reverse the subtraction is flipped so the gap
                         // stays positive.
                         if (m_playDirection)
                         {
-                            sleeptimespan1 = new System.TimeSpan(nextFrameTime.Ticks - m_currentTime.Ticks);
-                            waitms = sleeptimespan1.TotalMilliseconds;
+                            frameGap = new System.TimeSpan(nextFrameTime.Ticks - m_currentTime.Ticks);
+                            waitms = frameGap.TotalMilliseconds;
                         }
                         else
                         {
-                            TimeSpan newCoordTime = new System.TimeSpan(m_currentTime.Ticks - nextFrameTime.Ticks);
-                            waitms = newCoordTime.TotalMilliseconds;
+                            TimeSpan reverseFrameGap = new System.TimeSpan(m_currentTime.Ticks - nextFrameTime.Ticks);
+                            waitms = reverseFrameGap.TotalMilliseconds;
                         }
 
                         //
                         // if we are at top speed, there's
                         // no need to delay
                         //
-                        TimeSpan sleeptimespan2 = DateTime.Now - start;
-                        waitms2 = sleeptimespan2.TotalMilliseconds;
+                        TimeSpan drawTime = DateTime.Now - start;
+                        drawMs = drawTime.TotalMilliseconds;
                         // Speed 32 is treated as top speed, with no delay. Otherwise the time
                         // already spent drawing is subtracted first. For example, a 250 ms gap
                         // with 10 ms of drawing at speed 2 gives round(240 / 2) = 120 ms of sleep.
@@ -2674,7 +2674,7 @@ namespace BelriMex.UI
                         }
                         else
                         {
-                            waitms -= waitms2;
+                            waitms -= drawMs;
                             ms = (int)Math.Round(waitms / (double)m_speed);
                         }
 
