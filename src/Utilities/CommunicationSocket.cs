@@ -234,8 +234,6 @@ namespace BelriMex.Utilities
                         else
                         {
                             stream.Close();
-                            var partRead = stream.EndRead(asyncResult);
-                            totalRead += partRead;
                             throw new TimeoutException("The server stopped responding");
                         }
                     }
