@@ -1308,19 +1308,9 @@ namespace BelriMex.Utilities
         /// <returns>Result of the test</returns>
         public static bool VersionCheck(string CurrentVersion, string AtLeastVersion)
         {
-            string[] Parts1 = CurrentVersion.Split('.', '-');
-            string[] Parts2 = AtLeastVersion.Split('.', '-');
-
             // True when the current version is greater than or equal to the required one,
-            // compared part by part after each part is converted by ConvertVersionToInt.
-            for (int n = 0; n < Math.Max(Parts1.Length, Parts2.Length); n++)
-            {
-                int Version1 = n < Parts1.Length ? ConvertVersionToInt(Parts1[n]) : 0;
-                int Version2 = n < Parts2.Length ? ConvertVersionToInt(Parts2[n]) : 0;
-                if (Version1 != Version2)
-                    return Version2 < Version1;
-            }
-            return true;
+            // compared part by part.
+            return BelriMex.Utility.VersionHelper.VersionCheck(CurrentVersion, AtLeastVersion);
         }
 
         /// <summary>
