@@ -153,10 +153,11 @@ namespace BelriMex.BusinessObjects.Internal {
         ProductItems _pItems = new ProductItems();
 
         /// <summary>
-        /// ProductID is not copied, so a copy keeps the default ID of 0. The items are rebuilt
-        /// rather than shared, and onlyShippedItems is handed to the ProductItems copy.
+        /// The copy keeps the source's ProductID. The items are rebuilt rather than shared, and
+        /// onlyShippedItems is handed to the ProductItems copy.
         /// </summary>
         private void _copyme(Product copyMe, bool onlyShippedItems) {
+            this.ProductID = copyMe.ProductID;
             this.SCXICode = copyMe.SCXICode;
             this.Description1 = copyMe.Description1;
             this.Description2 = copyMe.Description2;
