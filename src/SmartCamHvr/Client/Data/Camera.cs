@@ -104,13 +104,11 @@ namespace BelriMex.SmartCamHvr.Client.Data
                 m_defaultSchedule = new DefaultCameraSchedules(obj.m_defaultSchedule);
             }
 
-            // The list reference itself is assigned, not rebuilt. Both cameras hold the same
-            // MotionBlockEventConfigList instance, so a change made through one is seen through
-            // the other.
+            // The list is copied through its copy constructor, so the two cameras never share it.
             if (obj.EventMotionBlockConfig != null &&
                 obj.EventMotionBlockConfig != null)
             {
-                this.EventMotionBlockConfig = obj.EventMotionBlockConfig;
+                this.EventMotionBlockConfig = new MotionBlockEventConfigList(obj.EventMotionBlockConfig);
             }
 
 
