@@ -64,8 +64,12 @@ namespace BelriMex.SmartCamHvr.Client.Data
 
       public bool IsEqualTo(EventTriggerPOS checkMe)
       {
-         // Only the key name and value are compared. The event type is ignored.
+         // The event type ID, the key name and the key value are compared.
          if (checkMe == null)
+         {
+            return false;
+         }
+         if (this._posEventType?.POSEventTypeID != checkMe._posEventType?.POSEventTypeID)
          {
             return false;
          }
