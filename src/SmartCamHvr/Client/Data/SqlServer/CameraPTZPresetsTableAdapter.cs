@@ -50,7 +50,7 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
             // an empty list, not null.
             string query = "SELECT Preset, Title FROM [dbo].[PtzPresets] \nWHERE Number = @Number";
 
-            using (SqlCommand cmd = new SqlCommand(query, m_connection))
+            using (SqlCommand cmd = new SqlCommand(query, m_connection, m_transaction))
             {
                 // Bound as SmallInt to match the short camera ID, and the value stays out of the
                 // query text.
