@@ -205,7 +205,7 @@ namespace BelriMex.Utilities
                 byte[] request = new byte[BUFFER_SIZE];
                 BitConverter.GetBytes(REPLAY_READ_COMMAND).CopyTo(request, 0);
                 BitConverter.GetBytes(offset).CopyTo(request, 4);
-                BitConverter.GetBytes((uint)buffer.Length).CopyTo(request, 8);
+                BitConverter.GetBytes(size).CopyTo(request, 8);
                 NetworkStream stream = m_socket.GetStream();
                 stream.Write(request, 0, BUFFER_SIZE);
 
