@@ -67,14 +67,14 @@ namespace BelriMex.Utility
                     FileAppender fa = (FileAppender)app;
                     FileInfo fi = new FileInfo(fa.File);
                     string filePath = Path.Combine(DirectorySecurity.DirectoryPath, fi.Name);
+                    fa.File = filePath;
                     if (!File.Exists(filePath))
                     {
-                        fa.File = filePath;
                         // Creates the empty file and releases the handle before log4net opens it.
                         File.Create(fa.File).Dispose();
-                        // Changing File has no effect until ActivateOptions reopens the appender.
-                        fa.ActivateOptions();
                     }
+                    // Changing File has no effect until ActivateOptions reopens the appender.
+                    fa.ActivateOptions();
                     return true;
                 }
             }
