@@ -14,6 +14,7 @@ namespace BelriMex.BusinessObjects.Events.Third_Party
         private DateTime m_EventTime = new DateTime();
         private int m_EventTypeID = -1;
         private string m_EventDescription = "";
+        private string m_EventSourceIP = "";
 
         /// <summary>
         /// The event time given here is kept only in its own field; EventDateTime on the base is
@@ -22,6 +23,7 @@ namespace BelriMex.BusinessObjects.Events.Third_Party
         public GenericEvent(string EventSourceIP, DateTime StartRecord, DateTime EndRecord, DateTime EventTime, int EventTypeID, string EventDescription)
             : base()
         {
+            this.m_EventSourceIP = EventSourceIP;
             this.m_StartRecord = StartRecord;
             this.m_EndRecord = EndRecord;
             this.m_EventTime = EventTime;
@@ -58,9 +60,10 @@ namespace BelriMex.BusinessObjects.Events.Third_Party
                     xml += "<EndRecord>" + this.m_EndRecord + "</EndRecord>";
                     xml += "<EventTime>" + this.m_EventTime + "</EventTime>";
                     xml += "<EventTypeID>" + this.m_EventTypeID + "</EventTypeID>";
-                    // Only the description passes through XMLFriendlyString; the other values are
-                    // written as they stand.
+                    // Only the description and the source address pass through XMLFriendlyString;
+                    // the other values are written as they stand.
                     xml += "<EventDescription>" + XMLHelper.XMLFriendlyString(this.m_EventDescription) + "</EventDescription>";
+                    xml += "<EventSourceIP>" + XMLHelper.XMLFriendlyString(this.m_EventSourceIP) + "</EventSourceIP>";
                 }
                 else
                 {
