@@ -339,9 +339,8 @@ namespace BelriMex.BusinessObjects
 		{
 			get
 			{
-				// PingResponse and AddressToPing have no default, so both must be set before the
-				// XML is built. Otherwise ToString on null throws.
-				return "<PingResponse>" + _pingResponse.ToString() + "</PingResponse>";
+				// PingResponse and AddressToPing have no default; an unset one is written empty.
+				return "<PingResponse>" + _pingResponse + "</PingResponse>";
 			}
 		}
 
@@ -349,7 +348,7 @@ namespace BelriMex.BusinessObjects
 		{
 			get
 			{
-				return "<PingAddress>" + _addressToPing.ToString() + "</PingAddress>";
+				return "<PingAddress>" + _addressToPing + "</PingAddress>";
 			}
 		}
 
