@@ -273,15 +273,17 @@ namespace BelriMex.SmartCamHvr.Client.Data.SqlServer
             camera.CameraSettings.PTZPresets = cameraPtzTableAdapter.SelectAll(
                 (Int16)reader.GetInt32(0));
             // ModelID is found by name, and the columns after it are read by position in the
-            // order of the SELECT list.
+            // order of the SELECT list. A camera without a CameraDetail, model or vendor row gets
+            // zero, empty or false values from the null joined columns.
             iO = reader.GetOrdinal("ModelID");
-            camera.ModelID = reader.GetInt32(iO++);
-            camera.StreamType = reader.GetInt32(iO++);
-            camera.ModelDesc = reader.GetString(iO++);
-            camera.DualStreamSupport = reader.GetBoolean(iO++);
-            camera.VendorID = reader.GetInt32(iO++);
-            camera.VendorDesc = reader.GetString(iO++);
-            camera.Analog = reader.GetBoolean(iO++);
+            camera.ModelID = reader.IsDBNull(iO) ? 0 : reader.GetInt32(iO);
+            camera.StreamType = reader.IsDBNull(iO + 1) ? 0 : reader.GetInt32(iO + 1);
+            camera.ModelDesc = reader.IsDBNull(iO + 2) ? string.Empty : reader.GetString(iO + 2);
+            camera.DualStreamSupport = !reader.IsDBNull(iO + 3) && reader.GetBoolean(iO + 3);
+            camera.VendorID = reader.IsDBNull(iO + 4) ? 0 : reader.GetInt32(iO + 4);
+            camera.VendorDesc = reader.IsDBNull(iO + 5) ? string.Empty : reader.GetString(iO + 5);
+            camera.Analog = !reader.IsDBNull(iO + 6) && reader.GetBoolean(iO + 6);
+            iO += 7;
             // A camera is flagged as GrandEye when its vendor description is sentry360 in any
             // letter case, or when its camera type is 99.
             if (camera.VendorDesc.ToLower() == "sentry360" || camera.Type == 99)
