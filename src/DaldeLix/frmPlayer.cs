@@ -672,8 +672,10 @@ namespace DaldeLix
                         try
                         {
                             ms = new System.IO.MemoryStream( pFrame );
-                            Image img = Image.FromStream( ms );
-                            iImage = new Bitmap( img.Clone() as Image );
+                            using ( Image img = Image.FromStream( ms ) )
+                            {
+                                iImage = new Bitmap( img );
+                            }
                         }
                         catch( Exception excep )
                         {
@@ -725,8 +727,13 @@ namespace DaldeLix
                             ms.Write( iBytes, 0, (int)written_length);
 
                             ms.Flush();
+                            ms.Position = 0;
 
-                            iImage = new Bitmap( ms );
+                            // The decoded image is copied, so the bitmap outlives the stream.
+                            using ( Bitmap decoded = new Bitmap( ms ) )
+                            {
+                                iImage = new Bitmap( decoded );
+                            }
                             ms.Close();
                             ms.Dispose();
                         }
@@ -750,8 +757,8 @@ namespace DaldeLix
                 }
             }
 
-            // A clone is returned so the caller gets a bitmap independent of the one built here.
-            return ( iImage != null ? iImage.Clone() as Bitmap : null );
+            // Both branches build a bitmap of its own, independent of the frame's stream.
+            return iImage;
         }
 
         public Bitmap GetFrameImage( IntPtr ptrstruct )
@@ -793,8 +800,14 @@ namespace DaldeLix
             BinaryWriter bw = new BinaryWriter( new MemoryStream() );
             bw.Write( b );
             bw.Flush();
+            bw.BaseStream.Position = 0;
 
-            Bitmap bmp = (Bitmap)Image.FromStream( bw.BaseStream );
+            // The image is copied before the stream is closed, as a bitmap needs its stream.
+            Bitmap bmp;
+            using ( Image img = Image.FromStream( bw.BaseStream ) )
+            {
+                bmp = new Bitmap( img );
+            }
             bw.Close();
 
             return bmp;
