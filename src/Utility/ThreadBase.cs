@@ -16,8 +16,9 @@ namespace BelriMex.Utility
 
         /// <summary>
         /// This event will be fired if an exception is thrown inside a thread. You should 
-        /// connect a method to this event to receive exceptions. If you don't catch these 
-        /// exceptions, the thread and the application will be terminated.
+        /// connect a method to this event to receive exceptions. Either way the thread ends,
+        /// ResetRequired turns true and the application goes on; an exception thrown by a
+        /// handler is dropped.
         /// </summary>
         public virtual event ThreadBaseException ExceptionInThread;
         public delegate void ThreadBaseException(ThreadBaseExceptionData ExceptionData);
