@@ -457,9 +457,8 @@ namespace BelriMex.BusinessObjects
         [XmlElement("HEARTBEATDATETIME", Form = XmlSchemaForm.Unqualified, DataType = "string")]
         public virtual string HeartbeatDateTime
         {
-            // Formatted with the current culture, so the reader must parse with compatible
-            // settings.
-            get { return _hbDateTime.DateUTC.ToString(); }
+            // Written in the sortable format, which TryParse reads back under any culture.
+            get { return _hbDateTime.DateUTC.ToString("s"); }
             set
             {
                 DateTime dt;
@@ -933,7 +932,7 @@ namespace BelriMex.BusinessObjects
         [XmlElement("ERRORDATE", Form = XmlSchemaForm.Unqualified, DataType = "string")]
         public string ErrorDate
         {
-            get { return _errorDate.DateUTC.ToString(); }
+            get { return _errorDate.DateUTC.ToString("s"); }
             set
             {
                 DateTime dt;

@@ -33,35 +33,35 @@ namespace BelriMex.BusinessObjects
 		[XmlElement("HOURSTARTUTC", Form = XmlSchemaForm.Unqualified, DataType = "string"), DataMember]
 		public string HourStartUTCString
 		{
-			get { return _hourStartUTC.ToString(); }
+			get { return _hourStartUTC.ToString("s"); }
 			set { DateTime time; if (DateTime.TryParse(value, out time)) _hourStartUTC = time; }
 		}
 
 		[XmlElement("FIRSTVIDEOUTC", Form = XmlSchemaForm.Unqualified, DataType = "string"), DataMember]
 		public string FirstVideoUTCString
 		{
-			get { return _firstVideoUTC.ToString(); }
+			get { return _firstVideoUTC.ToString("s"); }
 			set { DateTime time; if (DateTime.TryParse(value, out time)) _firstVideoUTC = time; }
 		}
 
 		[XmlElement("LASTVIDEOUTC", Form = XmlSchemaForm.Unqualified, DataType = "string"), DataMember]
 		public string LastVideoUTCString
 		{
-			get { return _lastVideoUTC.ToString(); }
+			get { return _lastVideoUTC.ToString("s"); }
 			set { DateTime time; if (DateTime.TryParse(value, out time)) _lastVideoUTC = time; }
 		}
 
 		[XmlElement("ARCHIVEFIRSTVIDEOUTC", Form = XmlSchemaForm.Unqualified, DataType = "string"), DataMember]
 		public string ArchiveFirstVideoUTCString
 		{
-			get { return _archiveFirstVideoUTC.ToString(); }
+			get { return _archiveFirstVideoUTC.ToString("s"); }
 			set { DateTime time; if (DateTime.TryParse(value, out time)) _archiveFirstVideoUTC = time; }
 		}
 
 		[XmlElement("ARCHIVELASTVIDEOUTC", Form = XmlSchemaForm.Unqualified, DataType = "string"), DataMember]
 		public string ArchiveLastVideoUTCString
 		{
-			get { return _archiveLastVideoUTC.ToString(); }
+			get { return _archiveLastVideoUTC.ToString("s"); }
 			set { DateTime time; if (DateTime.TryParse(value, out time)) _archiveLastVideoUTC = time; }
 		}
 

@@ -90,8 +90,7 @@ namespace BelriMex.BusinessObjects
 
 
         /// <summary>
-        /// Round-trips through DateTime.ToString and TryParse, which both use the current culture,
-        /// so both ends must share a date format.
+        /// Written in the sortable format, which TryParse reads back under any culture.
         /// </summary>
         [DataMember]
         [XmlElement("EVENTUTC", Form = XmlSchemaForm.Unqualified, DataType = "string")]
@@ -99,7 +98,7 @@ namespace BelriMex.BusinessObjects
         {
             get
             {
-                return _eventUTC.ToString();
+                return _eventUTC.ToString("s");
             }
             set
             {

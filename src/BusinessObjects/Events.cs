@@ -70,9 +70,8 @@ namespace BelriMex.BusinessObjects
         [DataMember()]
         public virtual string ProcessedDateTimeString
         {
-            // Formatted and parsed with the current culture, so both sides need compatible culture
-            // settings.
-            get { return _processedDateTime.ToString(); }
+            // Written in the sortable format, which TryParse reads back under any culture.
+            get { return _processedDateTime.ToString("s"); }
             set
             {
                 DateTime outDT;

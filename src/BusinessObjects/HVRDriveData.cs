@@ -203,9 +203,8 @@ namespace BelriMex.BusinessObjects
         {
             get
             {
-                // Written with the current culture's default format and read back with TryParse,
-                // so both ends need compatible culture settings.
-                return _lastInactiveDateTimeUTC.ToString();
+                // Written in the sortable format, which TryParse reads back under any culture.
+                return _lastInactiveDateTimeUTC.ToString("s");
             }
             set
             {
@@ -222,7 +221,7 @@ namespace BelriMex.BusinessObjects
         {
             get
             {
-                return _lastEnabledDateTimeUTC.ToString();
+                return _lastEnabledDateTimeUTC.ToString("s");
             }
             set
             {

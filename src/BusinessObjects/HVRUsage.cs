@@ -48,9 +48,8 @@ namespace BelriMex.BusinessObjects
         [XmlElement("OLDESTVIDEOUTC", Form=System.Xml.Schema.XmlSchemaForm.Unqualified, DataType="string")]
         public string OldestVideoUTCString
         {
-            // Uses the current culture's default format, so the text depends on the machine that
-            // writes it, and TryParse on the reader must accept that culture.
-            get { return _oldestVideo.ToString(); }
+            // Written in the sortable format, which TryParse reads back under any culture.
+            get { return _oldestVideo.ToString("s"); }
             set 
             {
                 DateTime outDate;
@@ -66,7 +65,7 @@ namespace BelriMex.BusinessObjects
         [XmlElement("ARCHIVEOLDESTVIDEOUTC", Form = System.Xml.Schema.XmlSchemaForm.Unqualified, DataType = "string")]
         public string ArchiveOldestVideoUTCString
         {
-            get { return _archiveOldestVideo.ToString(); }
+            get { return _archiveOldestVideo.ToString("s"); }
             set
             {
                 DateTime outDate;

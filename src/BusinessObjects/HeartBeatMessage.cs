@@ -46,9 +46,8 @@ namespace BelriMex.BusinessObjects
     public string MessageDateTime
     {
       get {
-        // The default culture format of ToString is parsed back by TryParse in the setter. Both
-        // must run under the same culture, or the round trip can fail.
-        return _msgDateTime.DateUTC.ToString();
+        // The sortable format is parsed back by TryParse in the setter under any culture.
+        return _msgDateTime.DateUTC.ToString("s");
       }
       set 
       {
@@ -81,7 +80,7 @@ namespace BelriMex.BusinessObjects
         // DateTime.MinValue means "not set" and is written as an empty element.
         if (this._msgDateTime.DateUTC == System.DateTime.MinValue)
           return "<MessageDateTime />";
-        return "<MessageDateTime>" + this._msgDateTime.DateUTC.ToString() + "</MessageDateTime>";
+        return "<MessageDateTime>" + this._msgDateTime.DateUTC.ToString("s") + "</MessageDateTime>";
       }
     }
     private string MessageXML

@@ -93,9 +93,9 @@ namespace BelriMex.BusinessObjects
 		{
 			get
 			{
-				// Formats with the current culture, so the text depends on the server's regional
-				// settings. The setter parses with the same culture.
-				return _originatedDate.ToString();
+				// Written in the sortable format, which the setter's TryParse reads under any
+				// culture.
+				return _originatedDate.ToString("s");
 			}
 			set
 			{
@@ -116,7 +116,7 @@ namespace BelriMex.BusinessObjects
 		{
 			get
 			{
-				return _sentToClientDate.ToString();
+				return _sentToClientDate.ToString("s");
 			}
 			set
 			{
@@ -135,7 +135,7 @@ namespace BelriMex.BusinessObjects
 		{
 			get
 			{
-				return _deliveredToClientDate.ToString();
+				return _deliveredToClientDate.ToString("s");
 			}
 			set
 			{
@@ -154,7 +154,7 @@ namespace BelriMex.BusinessObjects
 		{
 			get
 			{
-				return _processedByClientDate.ToString();
+				return _processedByClientDate.ToString("s");
 			}
 			set
 			{
@@ -173,7 +173,7 @@ namespace BelriMex.BusinessObjects
 		{
 			get
 			{
-				return _responseCreatedDate.ToString();
+				return _responseCreatedDate.ToString("s");
 			}
 			set
 			{
@@ -192,7 +192,7 @@ namespace BelriMex.BusinessObjects
 		{
 			get
 			{
-				return _responseLoggedDate.ToString();
+				return _responseLoggedDate.ToString("s");
 			}
 			set
 			{
@@ -288,42 +288,42 @@ namespace BelriMex.BusinessObjects
 		{
 			get
 			{
-				return "<OriginatedDateTime>" + _originatedDate.ToString() + "</OriginatedDateTime>";
+				return "<OriginatedDateTime>" + _originatedDate.ToString("s") + "</OriginatedDateTime>";
 			}
 		}
 		private string SentToClientDateTimeXML
 		{
 			get
 			{
-				return "<SentToClientDateTime>" + _sentToClientDate.ToString() + "</SentToClientDateTime>";
+				return "<SentToClientDateTime>" + _sentToClientDate.ToString("s") + "</SentToClientDateTime>";
 			}
 		}
 		private string DeliveredToClientDateTimeXML
 		{
 			get
 			{
-				return "<DeliveredToClientDateTime>" + _deliveredToClientDate.ToString() + "</DeliveredToClientDateTime>";
+				return "<DeliveredToClientDateTime>" + _deliveredToClientDate.ToString("s") + "</DeliveredToClientDateTime>";
 			}
 		}
 		private string ProcessedByClientDateTimeXML
 		{
 			get
 			{
-				return "<ProcessedByClientDateTime>" + _processedByClientDate.ToString() + "</ProcessedByClientDateTime>";
+				return "<ProcessedByClientDateTime>" + _processedByClientDate.ToString("s") + "</ProcessedByClientDateTime>";
 			}
 		}
 		private string ResponseCreatedDateTimeXML
 		{
 			get
 			{
-				return "<ResponseCreatedDateTime>" + _responseCreatedDate.ToString() + "</ResponseCreatedDateTime>";
+				return "<ResponseCreatedDateTime>" + _responseCreatedDate.ToString("s") + "</ResponseCreatedDateTime>";
 			}
 		}
 		private string ResponseLoggedDateTimeXML
 		{
 			get
 			{
-				return "<ResponseLoggedDateTime>" + _responseLoggedDate.ToString() + "</ResponseLoggedDateTime>";
+				return "<ResponseLoggedDateTime>" + _responseLoggedDate.ToString("s") + "</ResponseLoggedDateTime>";
 			}
 		}
 

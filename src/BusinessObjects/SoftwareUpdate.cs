@@ -57,9 +57,9 @@ namespace BelriMex.BusinessObjects
 				if( _downloadWhen == DateTime.MinValue) 
 					return "";
 				
-				// Formatted with the current culture, so the receiver must parse with a compatible
+				// Written in the sortable format, which the receiver's TryParse reads under any
 				// culture.
-				return _downloadWhen.ToString(); 
+				return _downloadWhen.ToString("s"); 
 			}
 			set
 			{ 
@@ -69,8 +69,7 @@ namespace BelriMex.BusinessObjects
 				if( value.Trim() != "")
 				{
 					DateTime dt = DateTime.MinValue;
-					// TryParse also uses the current culture; failure is silent and leaves
-					// MinValue.
+					// A failed TryParse is silent and leaves MinValue.
 					bool rv = DateTime.TryParse(value, out dt);
 					if( rv == true)
 						_downloadWhen = dt;
@@ -87,7 +86,7 @@ namespace BelriMex.BusinessObjects
 				if( _installWhen == DateTime.MinValue) 
 					return "";
 				
-				return _installWhen.ToString(); 
+				return _installWhen.ToString("s"); 
 			}
 			set
 			{ 

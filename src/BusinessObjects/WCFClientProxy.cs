@@ -527,7 +527,7 @@ public class SetReaderDateTime : BelriMexXMLBase
     [System.Xml.Serialization.XmlElement("NEWREADERDATETIME", Form = System.Xml.Schema.XmlSchemaForm.Unqualified, DataType = "string")] 
     public string NewReaderDateTime
     {
-        get{return _newReaderDateTime.ToString();}
+        get{return _newReaderDateTime.ToString("s");}
         set 
         {
             DateTime test;
@@ -588,7 +588,7 @@ public class SetReaderDateTime : BelriMexXMLBase
             if (_newReaderDateTime == DateTime.MinValue)
                 return "<NewReaderDateTime />";
             else
-                return "<NewReaderDateTime>" + this._newReaderDateTime.ToString() + "</NewReaderDateTime>";
+                return "<NewReaderDateTime>" + this._newReaderDateTime.ToString("s") + "</NewReaderDateTime>";
         }
     }
 
