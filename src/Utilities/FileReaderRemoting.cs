@@ -18,16 +18,19 @@ namespace BelriMex.Utilities
         #region Classes
         /// <summary>
         /// SyncThreadEvent starts signalled, so it works as a lock around every use of the cache
-        /// stream. CacheThreadEvent starts unsignalled and gates the background thread.
+        /// stream. It is one for all readers, as readers of the same remote file share its cache
+        /// stream: one reader's page write must not move the position under another's read.
+        /// CacheThreadEvent starts unsignalled and gates the background thread.
         /// </summary>
         public class SyncEvents
         {
+            static readonly EventWaitHandle s_syncThreadEvent = new AutoResetEvent(true);
             EventWaitHandle m_syncThreadEvent;
             EventWaitHandle m_cacheThreadEvent;
 
             public SyncEvents()
             {
-                m_syncThreadEvent = new AutoResetEvent(true);
+                m_syncThreadEvent = s_syncThreadEvent;
                 m_cacheThreadEvent = new ManualResetEvent(false);
             }
 
@@ -517,11 +520,14 @@ namespace BelriMex.Utilities
             // read.
             
             // The pages must be in the cache file before it is read, so the fetch happens first,
-            // outside the sync gate that GetPage takes itself.
+            // outside the sync gate that GetPage takes itself. Inside the gate each read starts
+            // at this reader's own offset, as another reader of the file may have moved the
+            // shared cache stream since.
             TestCacheFilePosition(size);
             try
             {
                 m_syncEvents.SyncThreadEvent.WaitOne();
+                m_fileStream.BaseStream.Position = m_offset;
                 numBytes = m_fileStream.Read(pData, offset, size);
                 m_offset += (uint)numBytes;
             }
@@ -541,6 +547,7 @@ namespace BelriMex.Utilities
             try
             {
                 m_syncEvents.SyncThreadEvent.WaitOne();
+                m_fileStream.BaseStream.Position = m_offset;
                 ret = (byte)m_fileStream.ReadByte();
                 m_offset += 1;
             }
@@ -558,6 +565,7 @@ namespace BelriMex.Utilities
             try
             {
                 m_syncEvents.SyncThreadEvent.WaitOne();
+                m_fileStream.BaseStream.Position = m_offset;
                 ret = (UInt16)m_fileStream.ReadInt16();
                 m_offset += 2;
             }
@@ -575,6 +583,7 @@ namespace BelriMex.Utilities
             try
             {
                 m_syncEvents.SyncThreadEvent.WaitOne();
+                m_fileStream.BaseStream.Position = m_offset;
                 ret = (UInt32)m_fileStream.ReadInt32();
                 m_offset += 4;
             }
@@ -592,6 +601,7 @@ namespace BelriMex.Utilities
             try
             {
                 m_syncEvents.SyncThreadEvent.WaitOne();
+                m_fileStream.BaseStream.Position = m_offset;
                 ret = m_fileStream.ReadInt64();
                 m_offset += sizeof(Int64);
             }
@@ -609,6 +619,7 @@ namespace BelriMex.Utilities
             try
             {
                 m_syncEvents.SyncThreadEvent.WaitOne();
+                m_fileStream.BaseStream.Position = m_offset;
                 long start = m_fileStream.BaseStream.Position;
                 ret = m_fileStream.ReadString();
                 // BinaryReader.ReadString reads a length prefix and then encoded bytes, so the
@@ -629,6 +640,7 @@ namespace BelriMex.Utilities
             try
             {
                 m_syncEvents.SyncThreadEvent.WaitOne();
+                m_fileStream.BaseStream.Position = m_offset;
                 ret = m_fileStream.ReadBytes(count);
                 m_offset+=(uint)count;
             }
