@@ -80,7 +80,7 @@ namespace BelriMex.BusinessObjects
         // DateTime.MinValue means "not set" and is written as an empty element.
         if (this._msgDateTime.DateUTC == System.DateTime.MinValue)
           return "<MessageDateTime />";
-        return "<MessageDateTime>" + this._msgDateTime.DateUTC.ToString("s") + "</MessageDateTime>";
+        return "<MessageDateTime>" + this.MessageDateTime + "</MessageDateTime>";
       }
     }
     private string MessageXML

@@ -288,42 +288,42 @@ namespace BelriMex.BusinessObjects
 		{
 			get
 			{
-				return "<OriginatedDateTime>" + _originatedDate.ToString("s") + "</OriginatedDateTime>";
+				return "<OriginatedDateTime>" + OriginatedDateTime + "</OriginatedDateTime>";
 			}
 		}
 		private string SentToClientDateTimeXML
 		{
 			get
 			{
-				return "<SentToClientDateTime>" + _sentToClientDate.ToString("s") + "</SentToClientDateTime>";
+				return "<SentToClientDateTime>" + SentToClientDateTime + "</SentToClientDateTime>";
 			}
 		}
 		private string DeliveredToClientDateTimeXML
 		{
 			get
 			{
-				return "<DeliveredToClientDateTime>" + _deliveredToClientDate.ToString("s") + "</DeliveredToClientDateTime>";
+				return "<DeliveredToClientDateTime>" + DeliveredToClientDateTime + "</DeliveredToClientDateTime>";
 			}
 		}
 		private string ProcessedByClientDateTimeXML
 		{
 			get
 			{
-				return "<ProcessedByClientDateTime>" + _processedByClientDate.ToString("s") + "</ProcessedByClientDateTime>";
+				return "<ProcessedByClientDateTime>" + ProcessedByClientDateTime + "</ProcessedByClientDateTime>";
 			}
 		}
 		private string ResponseCreatedDateTimeXML
 		{
 			get
 			{
-				return "<ResponseCreatedDateTime>" + _responseCreatedDate.ToString("s") + "</ResponseCreatedDateTime>";
+				return "<ResponseCreatedDateTime>" + ResponseCreatedDateTime + "</ResponseCreatedDateTime>";
 			}
 		}
 		private string ResponseLoggedDateTimeXML
 		{
 			get
 			{
-				return "<ResponseLoggedDateTime>" + _responseLoggedDate.ToString("s") + "</ResponseLoggedDateTime>";
+				return "<ResponseLoggedDateTime>" + ResponseLoggedDateTime + "</ResponseLoggedDateTime>";
 			}
 		}
 

@@ -588,7 +588,7 @@ public class SetReaderDateTime : BelriMexXMLBase
             if (_newReaderDateTime == DateTime.MinValue)
                 return "<NewReaderDateTime />";
             else
-                return "<NewReaderDateTime>" + this._newReaderDateTime.ToString("s") + "</NewReaderDateTime>";
+                return "<NewReaderDateTime>" + this.NewReaderDateTime + "</NewReaderDateTime>";
         }
     }
 
