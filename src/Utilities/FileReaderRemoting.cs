@@ -620,11 +620,10 @@ namespace BelriMex.Utilities
             {
                 m_syncEvents.SyncThreadEvent.WaitOne();
                 m_fileStream.BaseStream.Position = m_offset;
-                long start = m_fileStream.BaseStream.Position;
                 ret = m_fileStream.ReadString();
                 // BinaryReader.ReadString reads a length prefix and then encoded bytes, so the
-                // bytes consumed are taken from the stream position.
-                m_offset += (uint)(m_fileStream.BaseStream.Position - start);
+                // new offset is taken from the stream position.
+                m_offset = (uint)m_fileStream.BaseStream.Position;
             }
             finally
             {
